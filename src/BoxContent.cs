@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class BoxContent : MonoBehaviour
+{
+	public List<Rigidbody> boxes;
+}
