@@ -4,7 +4,7 @@
 [UnityEngine.CreateAssetMenu(fileName = "QuestInfo", menuName = "Scriptables/QuestInfo", order = 5)]
 public class QuestInfo : UnityEngine.ScriptableObject
 {
-    public enum rewards
+    public enum rewardTypes
     {
         hardCoins,
         lives
@@ -15,7 +15,7 @@ public class QuestInfo : UnityEngine.ScriptableObject
     public int translationId;
     public UnityEngine.Sprite icon;
     public int reward;
-    public rewards rewardType;
+    public rewardTypes rewardType;
     
     [UnityEngine.Range(0, 100)]
     public float ratio;

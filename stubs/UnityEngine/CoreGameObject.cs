@@ -1,0 +1,327 @@
+// Stand-in for the Unity engine (UnityEngine): GameObject, Component, Behaviour, MonoBehaviour, ScriptableObject.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeSelfValue = true;
+        internal bool isAsset;
+        private string tagValue = "Untagged";
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            var t = new Transform();
+            t.owner = this;
+            components.Add(t);
+            if (Engine.assetDepth > 0)
+                isAsset = true;
+            else
+                Engine.sceneObjects.Add(this);
+        }
+
+        public Transform transform
+        {
+            get { return (Transform)components[0]; }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public string tag
+        {
+            get { return tagValue; }
+            set { tagValue = value; }
+        }
+
+        public int layer { get; set; }
+
+        public bool activeSelf
+        {
+            get { return activeSelfValue; }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                Transform p = transform.parentValue;
+                return activeSelfValue && (p == null || p.gameObject.activeInHierarchy);
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfValue == value)
+                return;
+            activeSelfValue = value;
+            Engine.Activate(this);
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return tagValue == tag;
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type type)
+        {
+            if (type == typeof(RectTransform) || type == typeof(Transform))
+            {
+                if (type == typeof(RectTransform) && !(transform is RectTransform))
+                {
+                    var rt = new RectTransform();
+                    rt.owner = this;
+                    rt.TakeOver(transform);
+                    components[0] = rt;
+                }
+                return transform;
+            }
+            var c = (Component)Activator.CreateInstance(type, true);
+            c.owner = this;
+            components.Add(c);
+            Fields.FillDefaults(c, 0);
+            if (c is MonoBehaviour && Engine.Live(this))
+            {
+                var mb = (MonoBehaviour)c;
+                if (activeInHierarchy)
+                {
+                    mb.awoken = true;
+                    Messages.Send(mb, "Awake");
+                }
+                Engine.Refresh(mb);
+            }
+            return c;
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component c in components)
+            {
+                if (c is T)
+                    return (T)(object)c;
+            }
+            return default(T);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            var list = new List<T>();
+            foreach (Component c in components)
+            {
+                if (c is T)
+                    list.Add((T)(object)c);
+            }
+            return list.ToArray();
+        }
+
+        /// <summary>The object itself first, then its children depth first; inactive objects are skipped unless includeInactive.</summary>
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            T[] all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var list = new List<T>();
+            CollectInChildren(this, includeInactive, list);
+            return list.ToArray();
+        }
+
+        private static void CollectInChildren<T>(GameObject g, bool includeInactive, List<T> list)
+        {
+            if (!includeInactive && !g.activeInHierarchy)
+                return;
+            foreach (Component c in g.components)
+            {
+                if (c is T)
+                    list.Add((T)(object)c);
+            }
+            foreach (Transform child in g.transform.children)
+                CollectInChildren(child.gameObject, includeInactive, list);
+        }
+
+        /// <summary>Calls the named method (public or private) on every enabled MonoBehaviour of an active object.</summary>
+        public void SendMessage(string methodName, object value = null)
+        {
+            if (destroyed || !activeInHierarchy)
+                return;
+            foreach (Component c in components.ToArray())
+            {
+                var mb = c as MonoBehaviour;
+                if (mb != null && mb.enabled && !mb.destroyed)
+                    Messages.SendWithArgument(mb, methodName, value);
+            }
+        }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject owner;
+
+        public GameObject gameObject
+        {
+            get { return owner; }
+        }
+
+        public Transform transform
+        {
+            get { return owner.transform; }
+        }
+
+        public string tag
+        {
+            get { return owner.tag; }
+            set { owner.tag = value; }
+        }
+
+        internal override string GetName()
+        {
+            return owner == null ? "" : owner.name;
+        }
+
+        internal override void SetName(string value)
+        {
+            owner.name = value;
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return owner.CompareTag(tag);
+        }
+
+        public T GetComponent<T>()
+        {
+            return owner.GetComponent<T>();
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return owner.GetComponents<T>();
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            return owner.GetComponentInChildren<T>(includeInactive);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            return owner.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public void SendMessage(string methodName, object value = null)
+        {
+            owner.SendMessage(methodName, value);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledValue = true;
+
+        public bool enabled
+        {
+            get { return enabledValue; }
+            set
+            {
+                if (enabledValue == value)
+                    return;
+                enabledValue = value;
+                if (this is MonoBehaviour)
+                    Engine.Refresh((MonoBehaviour)this);
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return enabledValue && owner.activeInHierarchy; }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken;   // Awake has run
+        internal bool live;     // OnEnable has run and OnDisable not since
+        internal bool started;  // Start has run
+
+        public void Invoke(string methodName, float time)
+        {
+            Scheduler.AddInvoke(this, methodName, time);
+        }
+
+        public void CancelInvoke()
+        {
+            Scheduler.CancelInvokes(this, null);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Scheduler.CancelInvokes(this, methodName);
+        }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return Scheduler.Start(this, routine, null);
+        }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            var method = Messages.Find(GetType(), methodName, 0);
+            if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
+            {
+                Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                return null;
+            }
+            return Scheduler.Start(this, (IEnumerator)method.Invoke(this, null), methodName);
+        }
+
+        /// <summary>Stops only the coroutines started by this method name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            Scheduler.Stop(this, methodName, null);
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            Scheduler.Stop(this, null, routine);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Scheduler.Stop(this, null, null);
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            return (T)CreateInstance(typeof(T));
+        }
+
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            Fields.FillDefaults(so, 0);
+            Messages.Send(so, "Awake");
+            Messages.Send(so, "OnEnable");
+            return so;
+        }
+    }
+}

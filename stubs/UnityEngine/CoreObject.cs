@@ -1,0 +1,177 @@
+// Stand-in for the Unity engine (UnityEngine): Object (name, null checks after Destroy, Instantiate, Destroy).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        private string objectName = "";
+        internal bool destroyed;
+
+        public string name
+        {
+            get { return GetName(); }
+            set { SetName(value); }
+        }
+
+        internal virtual string GetName()
+        {
+            return objectName;
+        }
+
+        internal virtual void SetName(string value)
+        {
+            objectName = value;
+        }
+
+        // A destroyed object compares equal to null, as in the engine.
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = (object)a == null || a.destroyed;
+            bool bNull = (object)b == null || b.destroyed;
+            if (aNull || bNull)
+                return aNull && bNull;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b)
+        {
+            return !(a == b);
+        }
+
+        public static implicit operator bool(Object o)
+        {
+            return o != null;
+        }
+
+        public override bool Equals(object other)
+        {
+            return base.Equals(other);
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            return Clone(original, null, false, default(Vector3), default(Quaternion));
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Clone(original, null, false, default(Vector3), default(Quaternion));
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)Clone(original, parent, false, default(Vector3), default(Quaternion));
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Clone(original, null, true, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Clone(original, parent, true, position, rotation);
+        }
+
+        /// <summary>Destroys the object (a GameObject with its children) at the end of the frame, or t seconds (scaled) later.</summary>
+        public static void Destroy(Object obj, float t = 0f)
+        {
+            if (obj == null)
+                return;
+            Engine.destroys.Add(new KeyValuePair<Object, double>(obj, Time.timeNow + t));
+        }
+
+        private static Object Clone(Object original, Transform parent, bool posed, Vector3 position, Quaternion rotation)
+        {
+            if (original == null)
+                throw new ArgumentException("The Object you want to instantiate is null.");
+
+            GameObject sourceRoot = original as GameObject;
+            if (original is Component)
+                sourceRoot = ((Component)original).gameObject;
+
+            if (sourceRoot == null)
+            {
+                // Assets (ScriptableObject, materials, ...): a field-by-field copy.
+                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
+                Fields.Copy(original, copy, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance));
+                copy.name = original.name + "(Clone)";
+                if (copy is ScriptableObject)
+                {
+                    Messages.Send(copy, "Awake");
+                    Messages.Send(copy, "OnEnable");
+                }
+                return copy;
+            }
+
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            GameObject root = CopyTree(sourceRoot, map);
+            root.name = sourceRoot.name + "(Clone)";
+            foreach (var pair in map)
+            {
+                if (pair.Key is Component && !(pair.Key is Transform))
+                    Fields.Copy(pair.Key, pair.Value, map);
+            }
+
+            Transform t = root.transform;
+            if (parent != null)
+                t.Attach(parent);
+            else
+            {
+                t.position = sourceRoot.transform.position;
+                t.rotation = sourceRoot.transform.rotation;
+            }
+            if (posed)
+            {
+                t.position = position;
+                t.rotation = rotation;
+            }
+            Engine.Activate(root);
+            return map[original];
+        }
+
+        private static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
+        {
+            var copy = new GameObject(source.name);
+            if (source.transform is RectTransform)
+                copy.AddComponent<RectTransform>();
+            copy.activeSelfValue = source.activeSelf;
+            copy.tag = source.tag;
+            copy.layer = source.layer;
+            map[source] = copy;
+            map[source.transform] = copy.transform;
+            copy.transform.CopyLocal(source.transform);
+
+            for (int i = 1; i < source.components.Count; i++)
+            {
+                Component c = source.components[i];
+                var cc = (Component)Activator.CreateInstance(c.GetType(), true);
+                cc.owner = copy;
+                copy.components.Add(cc);
+                if (c is Behaviour)
+                    ((Behaviour)cc).enabledValue = ((Behaviour)c).enabledValue;
+                map[c] = cc;
+            }
+
+            foreach (Transform child in source.transform.children)
+            {
+                GameObject childCopy = CopyTree(child.gameObject, map);
+                childCopy.transform.parentValue = copy.transform;
+                copy.transform.children.Add(childCopy.transform);
+            }
+            return copy;
+        }
+    }
+}
