@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static bool building;      // true while a scene builder runs: no life-cycle messages
         internal static long frame;
 
-        /// <summary>Destroys every scene object and clears time, input, pending work and loaded assets.</summary>
+        /// <summary>Destroys every scene object and clears time, input and pending work; loaded assets stay, as in a running game.</summary>
         public static void Reset()
         {
             SceneManager.pending = null;
@@ -32,7 +32,6 @@ namespace UnityEngine
             Scheduler.Clear();
             Time.Reset();
             Input.Release();
-            Resources.Clear();
             SceneManager.activeName = "";
             frame = 0;
         }

@@ -95,11 +95,6 @@ namespace UnityEngine
             return found.Where(a => a != null).OrderBy(a => a.name, StringComparer.Ordinal).ToArray();
         }
 
-        internal static void Clear()
-        {
-            cache.Clear();
-        }
-
         private static string Normalize(string path)
         {
             return path.Replace('\\', '/').Trim('/');

@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+// Small helpers the scene builders use to create UI and 3D objects.
+public static class Ui
+{
+    public static GameObject Node(string name, GameObject parent, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        go.AddComponent<RectTransform>();
+        if (parent != null)
+            go.transform.SetParent(parent.transform, false);
+        go.SetActive(active);
+        return go;
+    }
+
+    public static Text Label(string name, GameObject parent, string text = "")
+    {
+        Text label = Node(name, parent).AddComponent<Text>();
+        label.text = text;
+        return label;
+    }
+
+    public static Image Picture(string name, GameObject parent, string sprite = null)
+    {
+        Image image = Node(name, parent).AddComponent<Image>();
+        if (sprite != null)
+            image.sprite = Resources.Load<Sprite>(sprite);
+        return image;
+    }
+
+    public static Button Button(string name, GameObject parent, UnityAction onClick = null)
+    {
+        GameObject go = Node(name, parent);
+        go.AddComponent<Image>();
+        Button button = go.AddComponent<Button>();
+        if (onClick != null)
+            button.onClick.AddListener(onClick);
+        return button;
+    }
+
+    public static Toggle Toggle(string name, GameObject parent, bool isOn = false)
+    {
+        Toggle toggle = Node(name, parent).AddComponent<Toggle>();
+        toggle.isOn = isOn;
+        return toggle;
+    }
+
+    public static GameObject Thing(string name, GameObject parent, Vector3 localPosition)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null)
+            go.transform.SetParent(parent.transform, false);
+        go.transform.localPosition = localPosition;
+        return go;
+    }
+}
