@@ -272,7 +272,11 @@ public static class MapScene
 
         Text tickets = Ui.Label("Tickets", bar, "0");
         tickets.gameObject.AddComponent<TicketSetter>();
-        Ui.Button("AddTickets", bar, () => ticketsPanel.SetActive(true));
+        Ui.Button("AddTickets", bar, () =>
+        {
+            rouletteScreen.SetActive(true);
+            ticketsPanel.SetActive(true);
+        });
 
         Ui.Label("Stars", bar, "0").gameObject.AddComponent<StarsSetter>().events = events;
     }
@@ -551,7 +555,8 @@ public static class MapScene
             .gameObject.AddComponent<HideInPlatform>().platform = HideInPlatform.platforms.Android;
         Close("CloseShop", hardCoinsPanel);
 
-        ticketsPanel = Panel("TicketsPanel", root);
+        // Tickets are sold on the prize wheel's screen (PanelManager arms the customize hint only there).
+        ticketsPanel = Panel("TicketsPanel", rouletteScreen);
         shop.ticketsPanel = ticketsPanel;
         TicketPrice(Captioned("BuyTicketsCoins", ticketsPanel, "1 ticket, coins:", shop.BuyTicketsWithCoins), "TicketsPriceCoins", TicketsPriceSetter.prices.Coins);
         TicketPrice(Captioned("BuyTicketsHardCoins", ticketsPanel, "5 tickets, gold:", shop.BuyTicketsWithHardCoins), "TicketsPriceHardCoins", TicketsPriceSetter.prices.HardCoins);

@@ -25,11 +25,11 @@ namespace UnityEngine
                 || t == typeof(Transform) || t == typeof(RectTransform) || t == typeof(GameObject);
         }
 
-        /// <summary>A field a script's serializer would keep: public or [SerializeField], not static, readonly or [NonSerialized].</summary>
+        /// <summary>A field a script's serializer would keep: public, not static, readonly or [NonSerialized].</summary>
         internal static bool IsSerialized(FieldInfo f)
         {
             return !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute), false)
-                && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+                && f.IsPublic
                 && !typeof(Delegate).IsAssignableFrom(f.FieldType);
         }
 

@@ -12,10 +12,6 @@ namespace UnityEngine
         internal bool isAsset;
         private string tagValue = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -118,34 +114,23 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponents<T>()
+        /// <summary>The object itself first, then its children depth first; inactive objects are skipped.</summary>
+        public T GetComponentInChildren<T>()
         {
-            var list = new List<T>();
-            foreach (Component c in components)
-            {
-                if (c is T)
-                    list.Add((T)(object)c);
-            }
-            return list.ToArray();
-        }
-
-        /// <summary>The object itself first, then its children depth first; inactive objects are skipped unless includeInactive.</summary>
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default(T);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
-            CollectInChildren(this, includeInactive, list);
+            CollectInChildren(this, list);
             return list.ToArray();
         }
 
-        private static void CollectInChildren<T>(GameObject g, bool includeInactive, List<T> list)
+        private static void CollectInChildren<T>(GameObject g, List<T> list)
         {
-            if (!includeInactive && !g.activeInHierarchy)
+            if (!g.activeInHierarchy)
                 return;
             foreach (Component c in g.components)
             {
@@ -153,7 +138,7 @@ namespace UnityEngine
                     list.Add((T)(object)c);
             }
             foreach (Transform child in g.transform.children)
-                CollectInChildren(child.gameObject, includeInactive, list);
+                CollectInChildren(child.gameObject, list);
         }
 
         /// <summary>Calls the named method (public or private) on every enabled MonoBehaviour of an active object.</summary>
@@ -187,7 +172,6 @@ namespace UnityEngine
         public string tag
         {
             get { return owner.tag; }
-            set { owner.tag = value; }
         }
 
         internal override string GetName()
@@ -210,24 +194,14 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
-        public T[] GetComponents<T>()
+        public T GetComponentInChildren<T>()
         {
-            return owner.GetComponents<T>();
+            return owner.GetComponentInChildren<T>();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
-            return owner.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return owner.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            owner.SendMessage(methodName, value);
+            return owner.GetComponentsInChildren<T>();
         }
     }
 
@@ -267,12 +241,7 @@ namespace UnityEngine
 
         public void CancelInvoke()
         {
-            Scheduler.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Scheduler.CancelInvokes(this, methodName);
+            Scheduler.CancelInvokes(this);
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -294,34 +263,16 @@ namespace UnityEngine
         /// <summary>Stops only the coroutines started by this method name.</summary>
         public void StopCoroutine(string methodName)
         {
-            Scheduler.Stop(this, methodName, null);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Scheduler.Stop(this, null, routine);
+            Scheduler.Stop(this, methodName);
         }
 
         public void StopAllCoroutines()
         {
-            Scheduler.Stop(this, null, null);
+            Scheduler.Stop(this, null);
         }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            Fields.FillDefaults(so, 0);
-            Messages.Send(so, "Awake");
-            Messages.Send(so, "OnEnable");
-            return so;
-        }
     }
 }

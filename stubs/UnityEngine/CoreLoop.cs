@@ -169,7 +169,7 @@ namespace UnityEngine
                 return;
             bool active = mb.gameObject.activeInHierarchy;
             if (!active)
-                Scheduler.Stop(mb, null, null);
+                Scheduler.Stop(mb, null);
             bool want = mb.awoken && active && mb.enabledValue && !mb.destroyed;
             if (want == mb.live)
                 return;
@@ -307,7 +307,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static double timeNow;
-        internal static double unscaledNow;
         private static float scale = 1f;
 
         public static float time
@@ -317,13 +316,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; } = Engine.FrameTime;
 
-        public static float unscaledTime
-        {
-            get { return (float)unscaledNow; }
-        }
-
-        public static float unscaledDeltaTime { get; private set; } = Engine.FrameTime;
-
         public static float timeScale
         {
             get { return scale; }
@@ -332,8 +324,6 @@ namespace UnityEngine
 
         internal static void BeginFrame()
         {
-            unscaledDeltaTime = Engine.FrameTime;
-            unscaledNow += Engine.FrameTime;
             deltaTime = Engine.FrameTime * scale;
             timeNow += deltaTime;
         }
@@ -341,19 +331,13 @@ namespace UnityEngine
         internal static void Reset()
         {
             timeNow = 0;
-            unscaledNow = 0;
             scale = 1f;
             deltaTime = Engine.FrameTime;
-            unscaledDeltaTime = Engine.FrameTime;
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
     /// <summary>Waits this many seconds of scaled time.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -363,11 +347,11 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -405,9 +389,9 @@ namespace UnityEngine
             invokes.Add(new Call { owner = owner, method = method, due = Time.timeNow + delay, frame = Engine.frame });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
+        internal static void CancelInvokes(MonoBehaviour owner)
         {
-            invokes.RemoveAll(c => ReferenceEquals(c.owner, owner) && (method == null || c.method == method));
+            invokes.RemoveAll(c => ReferenceEquals(c.owner, owner));
         }
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string method)
@@ -499,22 +483,22 @@ namespace UnityEngine
             coroutines.RemoveAll(co => co.done);
         }
 
-        /// <summary>Stops the owner's coroutines: those started by method name, or the one given, or all.</summary>
-        internal static void Stop(MonoBehaviour owner, string method, Coroutine routine)
+        /// <summary>Stops the owner's coroutines: those started by method name, or all.</summary>
+        internal static void Stop(MonoBehaviour owner, string method)
         {
             foreach (Coroutine co in coroutines)
             {
                 if (!ReferenceEquals(co.owner, owner))
                     continue;
-                if (routine != null ? co == routine : (method == null || co.method == method))
+                if (method == null || co.method == method)
                     co.done = true;
             }
         }
 
         internal static void Forget(MonoBehaviour owner)
         {
-            Stop(owner, null, null);
-            CancelInvokes(owner, null);
+            Stop(owner, null);
+            CancelInvokes(owner);
         }
 
         internal static void Clear()

@@ -65,11 +65,6 @@ namespace UnityEngine
             Console.Out.WriteLine("log: " + (message == null ? "Null" : message.ToString()));
         }
 
-        public static void LogWarning(object message)
-        {
-            Log(message);
-        }
-
         public static void LogError(object message)
         {
             Log(message);
@@ -147,68 +142,30 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Plays nothing; isPlaying is true after Play for the clip's length (or a second, unscaled), until Stop.</summary>
+    /// <summary>Plays nothing.</summary>
     public class AudioSource : Behaviour
     {
-        private double playingUntil = -1;
-
         public AudioClip clip { get; set; }
         public bool mute { get; set; }
 
-        public bool isPlaying
-        {
-            get { return isActiveAndEnabled && Time.unscaledNow < playingUntil; }
-        }
-
         public void Play()
         {
-            if (isActiveAndEnabled)
-                playingUntil = Time.unscaledNow + (clip != null && clip.length > 0f ? clip.length : 1.0);
         }
-
-        public void Stop()
-        {
-            playingUntil = -1;
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public sealed class HeaderAttribute : Attribute
     {
-        public readonly string header;
-
         public HeaderAttribute(string header)
         {
-            this.header = header;
         }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class RangeAttribute : Attribute
     {
-        public readonly float min;
-        public readonly float max;
-
         public RangeAttribute(float min, float max)
         {
-            this.min = min;
-            this.max = max;
-        }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute
-    {
-        public readonly string tooltip;
-
-        public TooltipAttribute(string tooltip)
-        {
-            this.tooltip = tooltip;
         }
     }
 

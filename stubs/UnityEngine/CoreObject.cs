@@ -40,11 +40,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public static implicit operator bool(Object o)
-        {
-            return o != null;
-        }
-
         public override bool Equals(object other)
         {
             return base.Equals(other);
@@ -55,34 +50,14 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
-        public static Object Instantiate(Object original)
-        {
-            return Clone(original, null, false, default(Vector3), default(Quaternion));
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Clone(original, null, false, default(Vector3), default(Quaternion));
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Clone(original, parent, false, default(Vector3), default(Quaternion));
+            return (T)Clone(original, false, default(Vector3), default(Quaternion));
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Clone(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Clone(original, parent, true, position, rotation);
+            return (T)Clone(original, true, position, rotation);
         }
 
         /// <summary>Destroys the object (a GameObject with its children) at the end of the frame, or t seconds (scaled) later.</summary>
@@ -93,7 +68,7 @@ namespace UnityEngine
             Engine.destroys.Add(new KeyValuePair<Object, double>(obj, Time.timeNow + t));
         }
 
-        private static Object Clone(Object original, Transform parent, bool posed, Vector3 position, Quaternion rotation)
+        private static Object Clone(Object original, bool posed, Vector3 position, Quaternion rotation)
         {
             if (original == null)
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -126,13 +101,8 @@ namespace UnityEngine
             }
 
             Transform t = root.transform;
-            if (parent != null)
-                t.Attach(parent);
-            else
-            {
-                t.position = sourceRoot.transform.position;
-                t.rotation = sourceRoot.transform.rotation;
-            }
+            t.position = sourceRoot.transform.position;
+            t.rotation = sourceRoot.transform.rotation;
             if (posed)
             {
                 t.position = position;

@@ -16,7 +16,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentValue; }
-            set { SetParent(value, true); }
         }
 
         public int childCount
@@ -27,11 +26,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return children[index];
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -81,7 +75,6 @@ namespace UnityEngine
             if (from != null && to != null)
             {
                 to.sizeDelta = from.sizeDelta;
-                to.pivot = from.pivot;
             }
         }
 
@@ -159,17 +152,6 @@ namespace UnityEngine
             get { return parentValue == null ? localScaleValue : Vector3.Scale(parentValue.lossyScale, localScaleValue); }
         }
 
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
         public Vector3 up
         {
             get { return rotation * Vector3.up; }
@@ -187,26 +169,6 @@ namespace UnityEngine
             return Divide(Quaternion.Inverse(localRotationValue) * (p - localPositionValue), localScaleValue);
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position, Vector3.up);
-        }
-
-        public void LookAt(Transform target, Vector3 worldUp)
-        {
-            LookAt(target.position, worldUp);
-        }
-
         public void LookAt(Vector3 worldPosition)
         {
             LookAt(worldPosition, Vector3.up);
@@ -220,32 +182,16 @@ namespace UnityEngine
             rotation = Quaternion.LookRotation(direction, worldUp);
         }
 
-        public void Rotate(Vector3 eulers)
-        {
-            localRotation = localRotationValue * Quaternion.Euler(eulers);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle));
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position = position + TransformDirection(translation);
-        }
-
         private static Vector3 Divide(Vector3 a, Vector3 b)
         {
             return new Vector3(b.x == 0f ? 0f : a.x / b.x, b.y == 0f ? 0f : a.y / b.y, b.z == 0f ? 0f : a.z / b.z);
         }
     }
 
-    /// <summary>A UI transform: a rectangle of sizeDelta around the pivot; anchoredPosition is the local x, y.</summary>
+    /// <summary>A UI transform: a rectangle of sizeDelta; anchoredPosition is the local x, y.</summary>
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
         {
@@ -255,7 +201,7 @@ namespace UnityEngine
 
         public Rect rect
         {
-            get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); }
+            get { return new Rect(sizeDelta.x, sizeDelta.y); }
         }
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -60,15 +59,6 @@ namespace UnityEngine
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             return transform.position + transform.rotation * (LocalDirection(position) * position.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float tanHalf = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            float nx = local.x / (local.z * tanHalf * aspect);
-            float ny = local.y / (local.z * tanHalf);
-            return new Vector3((nx + 1f) * 0.5f * Screen.width, (ny + 1f) * 0.5f * Screen.height, local.z);
         }
     }
 }

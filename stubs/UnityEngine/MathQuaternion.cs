@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Quaternion (rotations, Euler angles in the engine's Z, X, Y order).
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Quaternion
@@ -61,10 +59,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         private static float Wrap(float degrees)
@@ -88,11 +82,6 @@ namespace UnityEngine
             r = r.normalized;
             Vector3 u = Vector3.Cross(f, r);
             return FromBasis(r, u, f);
-        }
-
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            return LookRotation(forward, Vector3.up);
         }
 
         // Rotation whose matrix columns are the given right, up and forward axes.
@@ -126,62 +115,6 @@ namespace UnityEngine
             return new Quaternion(-q.x, -q.y, -q.z, q.w);
         }
 
-        public static float Dot(Quaternion a, Quaternion b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-        }
-
-        /// <summary>Angle in degrees between two rotations.</summary>
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float d = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
-            return d > 0.999999f ? 0f : 2f * Mathf.Acos(d) * Mathf.Rad2Deg;
-        }
-
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float d = Dot(a, b);
-            if (d < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                d = -d;
-            }
-            if (d > 0.9995f)
-            {
-                return Lerp(a, b, t);
-            }
-            float theta = Mathf.Acos(d);
-            float sa = Mathf.Sin((1f - t) * theta) / Mathf.Sin(theta);
-            float sb = Mathf.Sin(t * theta) / Mathf.Sin(theta);
-            return new Quaternion(a.x * sa + b.x * sb, a.y * sa + b.y * sb, a.z * sa + b.z * sb, a.w * sa + b.w * sb);
-        }
-
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            if (Dot(a, b) < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            }
-            return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
-        }
-
-        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-        {
-            float angle = Angle(from, to);
-            return angle == 0f ? to : Slerp(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
-        }
-
-        public Quaternion normalized
-        {
-            get
-            {
-                float m = Mathf.Sqrt(Dot(this, this));
-                return m < 1e-12f ? identity : new Quaternion(x / m, y / m, z / m, w / m);
-            }
-        }
-
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(
@@ -196,24 +129,6 @@ namespace UnityEngine
             Vector3 u = new Vector3(q.x, q.y, q.z);
             Vector3 t = Vector3.Cross(u, v) * 2f;
             return v + t * q.w + Vector3.Cross(u, t);
-        }
-
-        public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-        public override bool Equals(object other)
-        {
-            return other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
-        }
-
-        public override int GetHashCode()
-        {
-            return System.HashCode.Combine(x, y, z, w);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
         }
     }
 }

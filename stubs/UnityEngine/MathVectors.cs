@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Vector2 and Vector3.
-using System.Globalization;
-
 namespace UnityEngine
 {
     public struct Vector3
@@ -12,16 +10,11 @@ namespace UnityEngine
             this.x = x; this.y = y; this.z = z;
         }
 
-        public Vector3(float x, float y) : this(x, y, 0f) { }
-
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-        public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
-        public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-        public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
         public float magnitude { get { return (float)System.Math.Sqrt(sqrMagnitude); } }
@@ -33,16 +26,6 @@ namespace UnityEngine
                 float m = magnitude;
                 return m > 1e-5f ? this / m : zero;
             }
-        }
-
-        public void Normalize()
-        {
-            this = normalized;
-        }
-
-        public static float Dot(Vector3 a, Vector3 b)
-        {
-            return a.x * b.x + a.y * b.y + a.z * b.z;
         }
 
         public static Vector3 Cross(Vector3 a, Vector3 b)
@@ -65,39 +48,15 @@ namespace UnityEngine
             return a + (b - a) * t;
         }
 
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            Vector3 d = target - current;
-            float m = d.magnitude;
-            if (m <= maxDistanceDelta || m == 0f)
-            {
-                return target;
-            }
-            return current + d / m * maxDistanceDelta;
-        }
-
         public static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         }
 
-        /// <summary>Unsigned angle in degrees.</summary>
-        public static float Angle(Vector3 from, Vector3 to)
-        {
-            float d = from.magnitude * to.magnitude;
-            return d < 1e-15f ? 0f : Mathf.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-
-        /// <summary>Approximate equality, as scripts expect from the engine.</summary>
-        public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
-        public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
         public override bool Equals(object other)
         {
@@ -107,11 +66,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return System.HashCode.Combine(x, y, z);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
         }
     }
 
@@ -125,33 +79,6 @@ namespace UnityEngine
         }
 
         public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-        public static Vector2 one { get { return new Vector2(1f, 1f); } }
-        public static Vector2 up { get { return new Vector2(0f, 1f); } }
-        public static Vector2 down { get { return new Vector2(0f, -1f); } }
-        public static Vector2 right { get { return new Vector2(1f, 0f); } }
-        public static Vector2 left { get { return new Vector2(-1f, 0f); } }
-
-        public float sqrMagnitude { get { return x * x + y * y; } }
-        public float magnitude { get { return (float)System.Math.Sqrt(sqrMagnitude); } }
-
-        public Vector2 normalized
-        {
-            get
-            {
-                float m = magnitude;
-                return m > 1e-5f ? this / m : zero;
-            }
-        }
-
-        public static float Dot(Vector2 a, Vector2 b)
-        {
-            return a.x * b.x + a.y * b.y;
-        }
-
-        public static float Distance(Vector2 a, Vector2 b)
-        {
-            return (a - b).magnitude;
-        }
 
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
         {
@@ -159,42 +86,10 @@ namespace UnityEngine
             return a + (b - a) * t;
         }
 
-        public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
-        {
-            Vector2 d = target - current;
-            float m = d.magnitude;
-            if (m <= maxDistanceDelta || m == 0f)
-            {
-                return target;
-            }
-            return current + d / m * maxDistanceDelta;
-        }
-
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-        public static Vector2 operator -(Vector2 a) { return new Vector2(-a.x, -a.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-        public static Vector2 operator *(float d, Vector2 a) { return a * d; }
-        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-        public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-10f; }
-        public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-
-        public override bool Equals(object other)
-        {
-            return other is Vector2 v && x == v.x && y == v.y;
-        }
-
-        public override int GetHashCode()
-        {
-            return System.HashCode.Combine(x, y);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
-        }
     }
 }

@@ -1,14 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Rigidbody, colliders (as axis-aligned boxes), Collision and RaycastHit.
 namespace UnityEngine
 {
-    public enum ForceMode
-    {
-        Force,
-        Acceleration,
-        Impulse,
-        VelocityChange
-    }
-
     /// <summary>A body moved by Physics.Simulate unless kinematic; it has no collision response.</summary>
     public class Rigidbody : Component
     {
@@ -18,28 +10,17 @@ namespace UnityEngine
         public bool useGravity = true;
         public float mass = 1f;
 
-        // Force and Acceleration modes act over the next physics step.
+        // Explosion forces act over the next physics step.
         internal Vector3 pendingAcceleration;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        /// <summary>Pushes away from the point, fading linearly to nothing at the radius (radius 0: no fading).</summary>
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
         {
             if (isKinematic)
             {
                 return;
             }
-            switch (mode)
-            {
-                case ForceMode.Force: pendingAcceleration += force / mass; break;
-                case ForceMode.Acceleration: pendingAcceleration += force; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
-        }
-
-        /// <summary>Pushes away from the point, fading linearly to nothing at the radius (radius 0: no fading).</summary>
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier = 0f, ForceMode mode = ForceMode.Force)
-        {
-            Vector3 d = transform.position - (explosionPosition - Vector3.up * upwardsModifier);
+            Vector3 d = transform.position - explosionPosition;
             float distance = d.magnitude;
             if (explosionRadius > 0f && distance > explosionRadius)
             {
@@ -47,7 +28,7 @@ namespace UnityEngine
             }
             float fade = explosionRadius > 0f ? 1f - distance / explosionRadius : 1f;
             Vector3 dir = distance > 1e-5f ? d / distance : Vector3.up;
-            AddForce(dir * explosionForce * fade, mode);
+            pendingAcceleration += dir * explosionForce * fade / mass;
         }
     }
 
@@ -118,7 +99,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Rigidbody rigidbody { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
 
         /// <summary>The other side's body object if it has one, else its collider's object.</summary>
         public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
@@ -128,10 +108,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Collider collider { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 }

@@ -6,10 +6,6 @@ namespace UnityEngine
 {
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
         // Longest distance a body travels between two path samples; each piece is swept, so this
@@ -20,24 +16,15 @@ namespace UnityEngine
         // Touching pairs of the last step, with whether the pair is a trigger pair.
         private static Dictionary<Pair, bool> touching = new Dictionary<Pair, bool>();
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(ray.origin, ray.direction, out RaycastHit hit, maxDistance, layerMask);
-        }
-
         /// <summary>
         /// Nearest enabled collider on an active object of the mask's layers (triggers included) that
         /// the ray enters within maxDistance; a ray starting inside a collider does not hit it.
         /// </summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
-            Vector3 dir = direction.normalized;
+            Vector3 origin = ray.origin;
+            Vector3 dir = ray.direction.normalized;
             bool found = false;
             foreach (Collider c in Engine.Active<Collider>())
             {
@@ -54,11 +41,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Vector3 normal = Vector3.zero;
-                if (axis == 0) normal.x = -Mathf.Sign(dir.x);
-                if (axis == 1) normal.y = -Mathf.Sign(dir.y);
-                if (axis == 2) normal.z = -Mathf.Sign(dir.z);
-                hitInfo = new RaycastHit { point = origin + dir * distance, normal = normal, distance = distance, collider = c };
+                hitInfo = new RaycastHit { point = origin + dir * distance, distance = distance };
                 found = true;
             }
             return found;
@@ -274,9 +257,8 @@ namespace UnityEngine
             object arg = other;
             if (!trigger)
             {
-                Rigidbody mine = self.attachedRigidbody, theirs = other.attachedRigidbody;
-                Vector3 v = (mine != null ? mine.velocity : Vector3.zero) - (theirs != null ? theirs.velocity : Vector3.zero);
-                arg = new Collision { collider = other, rigidbody = theirs, relativeVelocity = v };
+                Rigidbody theirs = other.attachedRigidbody;
+                arg = new Collision { collider = other, rigidbody = theirs };
             }
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
             GameObject target = self.gameObject;

@@ -22,23 +22,14 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        /// <summary>Seconds.</summary>
-        public float length { get; internal set; }
     }
 
-    /// <summary>Holds a texture, a colour and per-property texture offsets.</summary>
+    /// <summary>Holds a texture and per-property texture offsets.</summary>
     public class Material : Object
     {
         public Texture mainTexture;
-        public Color color = Color.white;
 
         private readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-
-        public Vector2 mainTextureOffset
-        {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
-        }
 
         public void SetTextureOffset(string name, Vector2 value)
         {
@@ -51,7 +42,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Draws nothing; material and sharedMaterial are the first of materials (no copy is made).</summary>
+    /// <summary>Draws nothing; material is the first of materials (no copy is made).</summary>
     public class Renderer : Component
     {
         public bool enabled = true;
@@ -68,12 +59,6 @@ namespace UnityEngine
                 }
                 materials[0] = value;
             }
-        }
-
-        public Material sharedMaterial
-        {
-            get { return material; }
-            set { material = value; }
         }
     }
 
@@ -102,11 +87,6 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position)
         {
             points[index] = position;
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return points[index];
         }
     }
 }

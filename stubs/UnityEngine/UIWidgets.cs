@@ -71,18 +71,6 @@ namespace UnityEngine.UI
         public RectTransform content;
         public RectTransform viewport;
         public Vector2 normalizedPosition;
-
-        public float horizontalNormalizedPosition
-        {
-            get { return normalizedPosition.x; }
-            set { normalizedPosition.x = value; }
-        }
-
-        public float verticalNormalizedPosition
-        {
-            get { return normalizedPosition.y; }
-            set { normalizedPosition.y = value; }
-        }
     }
 
     public class Mask : MonoBehaviour
