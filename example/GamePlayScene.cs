@@ -224,13 +224,7 @@ public static class GamePlayScene
         Ui.Button("Resume", pause, hudSetter.Return);
         Ui.Button("Menu", pause, hudSetter.Menu);
         Ui.Button("Restart", pause, hudSetter.Restart);
-        SettingsManager settings = pause.AddComponent<SettingsManager>();
-        settings.musicToggle = Ui.Toggle("Music", pause, SettingsManager.music);
-        settings.musicToggle.onValueChanged.AddListener(on => settings.ChangeMusic());
-        settings.fxToggle = Ui.Toggle("Sound", pause, SettingsManager.fx);
-        settings.fxToggle.onValueChanged.AddListener(on => settings.ChangeFx());
-        settings.precisionToggle = Ui.Toggle("Precision", pause, SettingsManager.precisionMode);
-        settings.precisionToggle.onValueChanged.AddListener(on => settings.ChangeMode());
+        MapScene.SettingsToggles(pause, "Music", "Sound", "Precision");
 
         // Win panel.
         GameObject win = Ui.Node("WinPanel", hud, false);

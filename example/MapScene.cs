@@ -372,15 +372,21 @@ public static class MapScene
     static void Settings(GameObject canvas)
     {
         settingsPanel = Panel("SettingsPanel", canvas);
-        SettingsManager settings = settingsPanel.AddComponent<SettingsManager>();
-        // Built showing the saved values, so opening the panel changes nothing.
-        settings.musicToggle = Ui.Toggle("MusicToggle", settingsPanel, SettingsManager.music);
-        settings.musicToggle.onValueChanged.AddListener(on => settings.ChangeMusic());
-        settings.fxToggle = Ui.Toggle("SoundToggle", settingsPanel, SettingsManager.fx);
-        settings.fxToggle.onValueChanged.AddListener(on => settings.ChangeFx());
-        settings.precisionToggle = Ui.Toggle("PrecisionToggle", settingsPanel, SettingsManager.precisionMode);
-        settings.precisionToggle.onValueChanged.AddListener(on => settings.ChangeMode());
+        SettingsToggles(settingsPanel, "MusicToggle", "SoundToggle", "PrecisionToggle");
         Close("CloseSettings", settingsPanel);
+    }
+
+    // The settings toggles, also in GamePlay's pause panel; built showing the saved values, so
+    // opening the panel changes nothing.
+    public static void SettingsToggles(GameObject panel, string music, string sound, string precision)
+    {
+        SettingsManager settings = panel.AddComponent<SettingsManager>();
+        settings.musicToggle = Ui.Toggle(music, panel, SettingsManager.music);
+        settings.musicToggle.onValueChanged.AddListener(on => settings.ChangeMusic());
+        settings.fxToggle = Ui.Toggle(sound, panel, SettingsManager.fx);
+        settings.fxToggle.onValueChanged.AddListener(on => settings.ChangeFx());
+        settings.precisionToggle = Ui.Toggle(precision, panel, SettingsManager.precisionMode);
+        settings.precisionToggle.onValueChanged.AddListener(on => settings.ChangeMode());
     }
 
     // ---------------------------------------------------------------- customize
