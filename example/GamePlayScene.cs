@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -157,8 +156,7 @@ public static class GamePlayScene
         music.AddComponent<MusicSetter>();
         music.AddComponent<PlayOnEnable>();
         GameObject crowd = Ui.Thing("Audience", audio, Vector3.zero);
-        crowd.AddComponent<AudioSource>();
-        crowd.AddComponent<FxSetter>();
+        Ui.Sound(crowd);
         AudienceAudio audience = crowd.AddComponent<AudienceAudio>();
         audience.clipGood = new AudioClip { name = "crowd-cheer" };
         audience.clipEvil = new AudioClip { name = "crowd-boo" };
@@ -192,8 +190,7 @@ public static class GamePlayScene
         GameObject goalFx = Ui.Label("GoalFx", inGame, "GOAL!").gameObject;
         goalFx.SetActive(false);
         GameObject goalSound = Ui.Thing("GoalAudio", audio, Vector3.zero);
-        goalSound.AddComponent<AudioSource>();
-        goalSound.AddComponent<FxSetter>();
+        Ui.Sound(goalSound);
         goalSound.AddComponent<GoalAudio>().goalFx = goalFx;
 
         // Pop-ups, each hidden again by its own TimeEvent.
@@ -201,13 +198,13 @@ public static class GamePlayScene
         PlusScore plusScore = popups.AddComponent<PlusScore>();
         plusScore.label = Ui.Label("PlusScore", popups);
         plusScore.label.gameObject.SetActive(false);
-        HideAfter(plusScore.label.gameObject, 1f).OnTimeEnd.AddListener(hudSetter.SetScore);
+        Ui.HideAfter(plusScore.label.gameObject, 1f).OnTimeEnd.AddListener(hudSetter.SetScore);
 
         RewardMsg rewardMsg = popups.AddComponent<RewardMsg>();
         rewardMsg.parent = Ui.Node("RewardMsg", popups, false);
         rewardMsg.icon = Ui.Picture("RewardIcon", rewardMsg.parent);
         rewardMsg.amountText = Ui.Label("RewardAmount", rewardMsg.parent);
-        HideAfter(rewardMsg.parent, 1.5f);
+        Ui.HideAfter(rewardMsg.parent, 1.5f);
 
         QuestSetterInGame questInGame = popups.AddComponent<QuestSetterInGame>();
         questInGame.questObject = Ui.Node("QuestPopup", popups, false);
@@ -215,7 +212,7 @@ public static class GamePlayScene
         questInGame.questName = Ui.Label("QuestName", questInGame.questObject);
         questInGame.progressBar = Ui.Picture("QuestBar", questInGame.questObject);
         questInGame.barAmount = Ui.Label("QuestProgress", questInGame.questObject);
-        HideAfter(questInGame.questObject, 2f);
+        Ui.HideAfter(questInGame.questObject, 2f);
 
         // Pause panel, with the settings a player may change in play (precision mode).
         GameObject pause = Ui.Node("PausePanel", hud, false);
@@ -235,10 +232,7 @@ public static class GamePlayScene
         starSound.evil = Ui.Thing("StarBad", win, Vector3.zero).AddComponent<AudioSource>();
         hudSetter.starsWin = Stars("WinStar", win);
         foreach (Toggle star in hudSetter.starsWin)
-        {
-            Toggle s = star;
-            s.onValueChanged.AddListener(on => starSound.PlaySound(s));
-        }
+            star.onValueChanged.AddListener(on => starSound.PlaySound(star));
         hudSetter.targetsWin = StarTargets("WinGoal", win);
         hudSetter.rewardSC = Ui.Label("WinCoins", Ui.Node("WinCoinsReward", win));
         hudSetter.rewardHC = Ui.Label("WinHardCoins", Ui.Node("WinHardCoinsReward", win));
@@ -288,7 +282,7 @@ public static class GamePlayScene
 
         // Story panels shown in play: the control tip of the first level.
         StoryManager stories = hud.AddComponent<StoryManager>();
-        stories.stories = new List<StoryManager.Story> { Story("ChangeControl", 200, hud) };
+        stories.stories = new List<StoryManager.Story> { Ui.Story("ChangeControl", Ui.Node("ChangeControlStory", hud, false), "ChangeControlText", 200) };
 
         GameObject loading = Ui.Node("LoadingPanel", hud, false);
         hudSetter.loadingPanel = loading;
@@ -329,16 +323,6 @@ public static class GamePlayScene
             ("TargetMidRight", "middle right", new Vector3(2.2f, 1.3f, -0.1f)));
     }
 
-    // A TimeEvent that hides the object timeSeconds after each time it is shown.
-    static TimeEvent HideAfter(GameObject go, float seconds)
-    {
-        TimeEvent timer = go.AddComponent<TimeEvent>();
-        timer.invokeAt = TimeEvent.magicMethods.Enable;
-        timer.time = seconds;
-        timer.OnTimeEnd.AddListener(() => go.SetActive(false));
-        return timer;
-    }
-
     static List<Toggle> Stars(string name, GameObject parent)
     {
         var stars = new List<Toggle>();
@@ -365,17 +349,6 @@ public static class GamePlayScene
         return targets;
     }
 
-    static StoryManager.Story Story(string id, int phrase, GameObject parent)
-    {
-        GameObject panel = Ui.Node(id + "Story", parent, false);
-        Text text = Ui.Label(id + "Text", panel);
-        text.gameObject.AddComponent<Sentences>().idPhrase = phrase;
-        DOTweenAnimation anim = text.gameObject.AddComponent<DOTweenAnimation>();
-        text.gameObject.SetActive(false);
-        Ui.Button("CloseStory", panel, () => panel.SetActive(false));
-        return new StoryManager.Story { id = id, panel = panel, anim = anim };
-    }
-
     /// <summary>
     /// A group of targets (DianaScore), one shown at a time (RandomDiana). Each names where it
     /// is on the label when shown, so a player without a view of the pitch knows where to aim.
@@ -394,8 +367,7 @@ public static class GamePlayScene
             target.transform.localScale = new Vector3(0.8f, 0.8f, 0.1f);
             target.AddComponent<BoxCollider>();
             target.AddComponent<MeshRenderer>();
-            target.AddComponent<AudioSource>();
-            target.AddComponent<FxSetter>();
+            Ui.Sound(target);
             DianaScore diana = target.AddComponent<DianaScore>();
             diana.score = 50;
             diana.fxPrefab = fx;

@@ -52,28 +52,11 @@ public static class MapScene
 
     // ---------------------------------------------------------------- small helpers
 
-    // A sound effect source, muted with the fx setting.
-    static AudioSource Sound(GameObject go)
-    {
-        AudioSource aus = go.AddComponent<AudioSource>();
-        go.AddComponent<FxSetter>();
-        return aus;
-    }
-
-    // Runs action `seconds` after go is enabled, each time it is.
-    static void AfterEnable(GameObject go, float seconds, UnityAction action)
-    {
-        TimeEvent te = go.AddComponent<TimeEvent>();
-        te.invokeAt = TimeEvent.magicMethods.Enable;
-        te.time = seconds;
-        te.OnTimeEnd.AddListener(action);
-    }
-
     // A label shown for a moment (hidden again by its TimeEvent), inactive at start.
     static Text Flash(string name, GameObject parent, string text, float seconds)
     {
         Text label = Ui.Label(name, parent, text);
-        AfterEnable(label.gameObject, seconds, () => label.gameObject.SetActive(false));
+        Ui.HideAfter(label.gameObject, seconds);
         label.gameObject.SetActive(false);
         return label;
     }
@@ -103,12 +86,12 @@ public static class MapScene
         return new Material { name = name };
     }
 
-    static BoxCollider Pin(GameObject go, Vector3 size)
+    // A small trigger box: what the wheel's markers and sectors touch.
+    static void Pin(GameObject go)
     {
         BoxCollider box = go.AddComponent<BoxCollider>();
-        box.size = size;
+        box.size = new Vector3(60f, 60f, 60f);
         box.isTrigger = true;
-        return box;
     }
 
     // ---------------------------------------------------------------- 3D showcase (customize)
@@ -181,6 +164,13 @@ public static class MapScene
         List<LevelSetter> eventSetters = new List<LevelSetter>();
         List<LevelInfo> placed = new List<LevelInfo>();
         int row = 0;
+        void PlaceEvent(LevelInfo e)
+        {
+            if (placed.Contains(e))
+                return;
+            placed.Add(e);
+            eventSetters.Add(LevelButton("Event" + placed.Count, content, 0, e, row++, true));
+        }
         for (int i = 0; i < LevelManager.levels.Count; i++)
         {
             LevelInfo level = LevelManager.levels[i];
@@ -188,21 +178,12 @@ public static class MapScene
             // An event sits on the map right after the level that unlocks it.
             foreach (LevelInfo unlocked in level.unlockLevels)
             {
-                if (events.Contains(unlocked) && !placed.Contains(unlocked))
-                {
-                    placed.Add(unlocked);
-                    eventSetters.Add(LevelButton("Event" + placed.Count, content, 0, unlocked, row++, true));
-                }
+                if (events.Contains(unlocked))
+                    PlaceEvent(unlocked);
             }
         }
         foreach (LevelInfo e in events)
-        {
-            if (!placed.Contains(e))
-            {
-                placed.Add(e);
-                eventSetters.Add(LevelButton("Event" + placed.Count, content, 0, e, row++, true));
-            }
-        }
+            PlaceEvent(e);
         ((RectTransform)content.transform).sizeDelta = new Vector2(1080f, 250f * row + 600f);
 
         ScrollRect scroll = map.AddComponent<ScrollRect>();
@@ -308,8 +289,8 @@ public static class MapScene
         setter.levelName = Ui.Label("LevelName", panel);
         GameObject starGroup = Ui.Node("PreStars", panel);
         StarSound starSound = starGroup.AddComponent<StarSound>();
-        starSound.good = Sound(Ui.Node("StarGood", starGroup));
-        starSound.evil = Sound(Ui.Node("StarBad", starGroup));
+        starSound.good = Ui.Sound(Ui.Node("StarGood", starGroup));
+        starSound.evil = Ui.Sound(Ui.Node("StarBad", starGroup));
         setter.stars = new List<Toggle>();
         for (int i = 1; i <= 3; i++)
         {
@@ -326,7 +307,7 @@ public static class MapScene
         // The video offer comes in a moment after the panel opens.
         setter.rewardMsg = Ui.Label("VideoOffer", panel, "Watch a video and play with extra shots or time!");
         setter.videoRewardButton = Captioned("PlayVideo", panel, "Play + video", setter.PlayVideoReward).gameObject;
-        AfterEnable(panel, 1f, () =>
+        Ui.AfterEnable(panel, 1f, () =>
         {
             setter.rewardMsg.gameObject.SetActive(true);
             setter.videoRewardButton.SetActive(true);
@@ -443,7 +424,7 @@ public static class MapScene
     {
         rouletteScreen = Panel("RouletteScreen", canvas);
         RouletteManager manager = rouletteScreen.AddComponent<RouletteManager>();
-        Sound(rouletteScreen);
+        Ui.Sound(rouletteScreen);
         RouletteReward reward = rouletteScreen.AddComponent<RouletteReward>();
 
         Ui.Label("RouletteTickets", rouletteScreen).gameObject.AddComponent<TicketSetter>().prefix = "TRIES:";
@@ -463,8 +444,8 @@ public static class MapScene
             sector.transform.localEulerAngles = new Vector3(0f, 0f, -sectorAngle * i);
             GameObject rim = Ui.Node("Rim", sector.gameObject);
             rim.transform.localPosition = new Vector3(0f, WheelRadius, 0f);
-            Pin(rim, new Vector3(60f, 60f, 60f));
-            Sound(rim);
+            Pin(rim);
+            Ui.Sound(rim);
         }
 
         GameObject marker = Ui.Node("Marker", rouletteScreen);
@@ -494,7 +475,7 @@ public static class MapScene
             for (int s = 1; s <= 3; s++)
                 skin.starImages.Add(Ui.Picture("SkinStar" + s, item, "UIReferences/check"));
             // The marker reads the name of the trigger's parent: the item.
-            Pin(Ui.Node("SkinPin", item), new Vector3(60f, 60f, 60f));
+            Pin(Ui.Node("SkinPin", item));
         }
         GameObject miniMarker = Ui.Node("SkinMarker", mini);
         Body(miniMarker);
@@ -511,7 +492,7 @@ public static class MapScene
             popUp.SetActive(false);
         }).gameObject;
         OnEnablePlay sound = popUp.AddComponent<OnEnablePlay>();
-        AudioSource fanfare = Sound(Ui.Node("PrizeSound", popUp));
+        AudioSource fanfare = Ui.Sound(Ui.Node("PrizeSound", popUp));
         sound.OnEnableThis.AddListener(fanfare.Play);
         Close("ClosePrize", popUp);
 
@@ -524,7 +505,7 @@ public static class MapScene
         Rigidbody body = go.AddComponent<Rigidbody>();
         body.isKinematic = true;
         body.useGravity = false;
-        Pin(go, new Vector3(60f, 60f, 60f));
+        Pin(go);
     }
 
     // ---------------------------------------------------------------- shop
@@ -533,7 +514,7 @@ public static class MapScene
     {
         GameObject root = Ui.Node("Shop", canvas);
         ShopManager shop = root.AddComponent<ShopManager>();
-        Sound(root);
+        Ui.Sound(root);
         ClockManager clock = root.AddComponent<ClockManager>();
         clock.saveKey = "fullLives24Clock";
         clock.hours = 24;
@@ -638,12 +619,7 @@ public static class MapScene
             GameObject panel = Panel("Story" + ids[i], root);
             panel.AddComponent<AudioSource>();
             panel.AddComponent<PlayOnEnable>();
-            Text text = Ui.Label("Story" + ids[i] + "Text", panel);
-            text.gameObject.AddComponent<Sentences>().idPhrase = 201 + i;
-            DOTweenAnimation anim = text.gameObject.AddComponent<DOTweenAnimation>();
-            text.gameObject.SetActive(false);
-            Close("CloseStory", panel);
-            manager.stories.Add(new StoryManager.Story { id = ids[i], panel = panel, anim = anim });
+            manager.stories.Add(Ui.Story(ids[i], panel, "Story" + ids[i] + "Text", 201 + i));
             panels.Add(panel);
         }
         return panels;
@@ -657,7 +633,7 @@ public static class MapScene
         MsgManager msg = root.AddComponent<MsgManager>();
         msg.panel = Panel("MsgPanel", root);
         msg.label = Ui.Label("Msg", msg.panel);
-        AfterEnable(msg.panel, 2f, () => msg.panel.SetActive(false));
+        Ui.HideAfter(msg.panel, 2f);
         Close("CloseMsg", msg.panel);
     }
 }

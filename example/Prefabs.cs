@@ -19,8 +19,7 @@ public static class Prefabs
     static GameObject Fx(string name)
     {
         GameObject fx = new GameObject(name);
-        fx.AddComponent<AudioSource>();
-        fx.AddComponent<FxSetter>();
+        Ui.Sound(fx);
         fx.AddComponent<PlayOnEnable>();
         return fx;
     }
@@ -67,8 +66,7 @@ public static class Prefabs
         Rigidbody body = box.AddComponent<Rigidbody>();
         body.useGravity = false;
         box.AddComponent<BoxCollider>();
-        box.AddComponent<AudioSource>();
-        box.AddComponent<FxSetter>();
+        Ui.Sound(box);
         box.AddComponent<MeshRenderer>();
         return box.AddComponent<T>();
     }

@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -45,6 +46,41 @@ public static class Ui
         Toggle toggle = Node(name, parent).AddComponent<Toggle>();
         toggle.isOn = isOn;
         return toggle;
+    }
+
+    // A sound effect source, muted with the fx setting.
+    public static AudioSource Sound(GameObject go)
+    {
+        AudioSource aus = go.AddComponent<AudioSource>();
+        go.AddComponent<FxSetter>();
+        return aus;
+    }
+
+    // Runs action `seconds` after go is enabled, each time it is.
+    public static TimeEvent AfterEnable(GameObject go, float seconds, UnityAction action)
+    {
+        TimeEvent te = go.AddComponent<TimeEvent>();
+        te.invokeAt = TimeEvent.magicMethods.Enable;
+        te.time = seconds;
+        te.OnTimeEnd.AddListener(action);
+        return te;
+    }
+
+    public static TimeEvent HideAfter(GameObject go, float seconds)
+    {
+        return AfterEnable(go, seconds, () => go.SetActive(false));
+    }
+
+    // A story on its panel as StoryManager shows it: the sentence's text (hidden until the story
+    // plays) and a close button.
+    public static StoryManager.Story Story(string id, GameObject panel, string textName, int phrase)
+    {
+        Text text = Label(textName, panel);
+        text.gameObject.AddComponent<Sentences>().idPhrase = phrase;
+        DOTweenAnimation anim = text.gameObject.AddComponent<DOTweenAnimation>();
+        text.gameObject.SetActive(false);
+        Button("CloseStory", panel, () => panel.SetActive(false));
+        return new StoryManager.Story { id = id, panel = panel, anim = anim };
     }
 
     public static GameObject Thing(string name, GameObject parent, Vector3 localPosition)

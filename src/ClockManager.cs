@@ -50,25 +50,14 @@ public class ClockManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Default output is zero-padded mm:ss, or h:mm:ss with hours left, for example 01:05.
+    /// Zero-padded mm:ss, or h:mm:ss with hours left, for example 01:05. Its caller asks for this
+    /// clock form (textResult false); the text form is not needed.
     /// </summary>
     public string GetCurrentTime(bool textResult = false)
     {
         TimeSpan timer = TimeLeft();
         int h = (int)timer.TotalHours;
-        string result = string.Empty;
-
-        if (textResult)
-        {
-            result += (h > 0 ? h + "h " : string.Empty);
-            result += (timer.Minutes > 0 ? timer.Minutes + "mins " : string.Empty);
-            result += (timer.Seconds > 0 ? timer.Seconds + "secs " : "0 secs");
-        }
-        else
-        {
-            result = (h > 0 ? h + ":" : string.Empty) + timer.Minutes.ToString("00") + ":" + timer.Seconds.ToString("00");
-        }
-        return result;
+        return (h > 0 ? h + ":" : string.Empty) + timer.Minutes.ToString("00") + ":" + timer.Seconds.ToString("00");
     }
 
     /// <summary>

@@ -52,9 +52,7 @@ public class Shoot : MonoBehaviour
 
     public void reset()
     {
-        BallPositionX = Random.Range(_distanceMinX, _distanceMaxX);
-        BallPositionZ = -Random.Range(_distanceMinZ, _distanceMaxZ);
-        reset(BallPositionX, BallPositionZ);
+        reset(Random.Range(_distanceMinX, _distanceMaxX), -Random.Range(_distanceMinZ, _distanceMaxZ));
     }
 
     public void reset(float x, float z)

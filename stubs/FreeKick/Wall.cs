@@ -15,16 +15,11 @@ public class Wall : MonoBehaviour
     public Vector3 size = new Vector3(2.4f, 1.8f, 0.5f);
 
     Collider box;
-    bool isWall;
 
     public bool IsWall
     {
-        get { return isWall; }
-        set
-        {
-            isWall = value;
-            box.enabled = value;
-        }
+        get { return box.enabled; }
+        set { box.enabled = value; }
     }
 
     void Awake()

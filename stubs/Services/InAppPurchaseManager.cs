@@ -13,12 +13,7 @@ public class InAppPurchaseManager
     /// </summary>
     public IAPProduct GetProductById(string id)
     {
-        foreach (PurchaseIds.Product p in PurchaseIds.products)
-        {
-            if (p.id == id)
-                return new IAPProduct(id);
-        }
-        return null;
+        return System.Array.Exists(PurchaseIds.products, p => p.id == id) ? new IAPProduct(id) : null;
     }
 
     /// <summary>

@@ -25,11 +25,6 @@ public static class PurchaseIds
 
     public static Product GetProductByCode(codes code)
     {
-        foreach (Product p in products)
-        {
-            if (p.code == code)
-                return p;
-        }
-        return null;
+        return System.Array.Find(products, p => p.code == code);
     }
 }

@@ -61,6 +61,11 @@ namespace UnityEngine
             return false;
         }
 
+        private static bool HasEmptyConstructor(Type t)
+        {
+            return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
+        }
+
         internal static bool IsList(Type t)
         {
             return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
@@ -87,7 +92,7 @@ namespace UnityEngine
                 return Array.CreateInstance(t.GetElementType(), 0);
             if (IsList(t))
                 return Activator.CreateInstance(t);
-            if (depth < 7 && IsSerializableClass(t) && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            if (depth < 7 && IsSerializableClass(t) && HasEmptyConstructor(t))
             {
                 object value = Activator.CreateInstance(t, true);
                 FillDefaults(value, depth + 1);
@@ -158,7 +163,7 @@ namespace UnityEngine
             }
             if (!IsSerializableClass(t))
                 return Skip;
-            object result = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+            object result = HasEmptyConstructor(t)
                 ? Activator.CreateInstance(t, true)
                 : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
             CopyFields(value, result, map, depth + 1);

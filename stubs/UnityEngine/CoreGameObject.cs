@@ -10,7 +10,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
         internal bool isAsset;
-        private string tagValue = "Untagged";
 
         public GameObject(string name)
         {
@@ -34,11 +33,7 @@ namespace UnityEngine
             get { return this; }
         }
 
-        public string tag
-        {
-            get { return tagValue; }
-            set { tagValue = value; }
-        }
+        public string tag { get; set; } = "Untagged";
 
         public int layer { get; set; }
 
@@ -66,7 +61,7 @@ namespace UnityEngine
 
         public bool CompareTag(string tag)
         {
-            return tagValue == tag;
+            return this.tag == tag;
         }
 
         public T AddComponent<T>() where T : Component

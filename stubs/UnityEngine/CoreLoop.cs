@@ -249,19 +249,7 @@ namespace UnityEngine
                 CollectObjects(g, objects);
                 var list = new List<MonoBehaviour>();
                 CollectBehaviours(g, list);
-                foreach (MonoBehaviour mb in list)
-                {
-                    if (mb.live)
-                    {
-                        mb.live = false;
-                        Messages.Send(mb, "OnDisable");
-                    }
-                }
-                foreach (MonoBehaviour mb in list)
-                {
-                    if (mb.awoken)
-                        Messages.Send(mb, "OnDestroy");
-                }
+                SendDestroyMessages(list);
                 foreach (GameObject d in objects)
                 {
                     d.destroyed = true;
@@ -287,13 +275,7 @@ namespace UnityEngine
                 var mb = component as MonoBehaviour;
                 if (mb != null)
                 {
-                    if (mb.live)
-                    {
-                        mb.live = false;
-                        Messages.Send(mb, "OnDisable");
-                    }
-                    if (mb.awoken)
-                        Messages.Send(mb, "OnDestroy");
+                    SendDestroyMessages(new List<MonoBehaviour> { mb });
                     Scheduler.Forget(mb);
                 }
                 component.destroyed = true;
@@ -301,6 +283,24 @@ namespace UnityEngine
                 return;
             }
             o.destroyed = true;
+        }
+
+        // OnDisable of the enabled, then OnDestroy of the awoken.
+        private static void SendDestroyMessages(List<MonoBehaviour> list)
+        {
+            foreach (MonoBehaviour mb in list)
+            {
+                if (mb.live)
+                {
+                    mb.live = false;
+                    Messages.Send(mb, "OnDisable");
+                }
+            }
+            foreach (MonoBehaviour mb in list)
+            {
+                if (mb.awoken)
+                    Messages.Send(mb, "OnDestroy");
+            }
         }
     }
 

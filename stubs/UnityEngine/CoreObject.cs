@@ -78,18 +78,7 @@ namespace UnityEngine
                 sourceRoot = ((Component)original).gameObject;
 
             if (sourceRoot == null)
-            {
-                // Assets (ScriptableObject, materials, ...): a field-by-field copy.
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                Fields.Copy(original, copy, new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance));
-                copy.name = original.name + "(Clone)";
-                if (copy is ScriptableObject)
-                {
-                    Messages.Send(copy, "Awake");
-                    Messages.Send(copy, "OnEnable");
-                }
-                return copy;
-            }
+                throw new ArgumentException("Only a GameObject or a Component can be instantiated here.");
 
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = CopyTree(sourceRoot, map);
@@ -101,13 +90,8 @@ namespace UnityEngine
             }
 
             Transform t = root.transform;
-            t.position = sourceRoot.transform.position;
-            t.rotation = sourceRoot.transform.rotation;
-            if (posed)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
+            t.position = posed ? position : sourceRoot.transform.position;
+            t.rotation = posed ? rotation : sourceRoot.transform.rotation;
             Engine.Activate(root);
             return map[original];
         }

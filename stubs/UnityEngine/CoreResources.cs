@@ -13,13 +13,12 @@ namespace UnityEngine
     /// <summary>
     /// Loads from the Resources folder next to the running assembly. A ScriptableObject asset is PATH.json:
     /// an object of the class's serialized field names (enums by name, other assets by their Resources path);
-    /// "$type" may name the class when the field's type is a base class.
+    /// "$type" names the class when the field's type is a base class.
     /// </summary>
     public static class Resources
     {
         private static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
-        private static readonly Dictionary<Type, List<Type>> subclasses = new Dictionary<Type, List<Type>>();
 
         private static string Root
         {
@@ -53,46 +52,25 @@ namespace UnityEngine
                 return LoadFile(path, type, ".png");
             if (type == typeof(TextAsset))
                 return LoadFile(path, type, ".txt");
-            string dir = Path.GetDirectoryName(Path.Combine(Root, path));
-            if (Directory.Exists(dir))
-            {
-                string file = Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault();
-                if (file != null)
-                    return LoadFile(path, type, Path.GetExtension(file));
-            }
             return null;
         }
 
-        /// <summary>Every asset of type T in the folder and its subfolders, sorted by name.</summary>
+        /// <summary>Every ScriptableObject asset of type T in the folder and its subfolders, sorted by name.</summary>
         public static T[] LoadAll<T>(string path) where T : Object
         {
-            path = Normalize(path);
             var found = new List<T>();
-            if (typeof(T) == typeof(GameObject))
+            string dir = Path.Combine(Root, Normalize(path));
+            if (Directory.Exists(dir))
             {
-                foreach (string key in prefabs.Keys)
+                foreach (string file in Directory.GetFiles(dir, "*.json", SearchOption.AllDirectories))
                 {
-                    if (path.Length == 0 || key.StartsWith(path + "/", StringComparison.Ordinal))
-                        found.Add(Load<T>(key));
+                    string relative = Path.GetRelativePath(Root, file).Replace('\\', '/');
+                    T asset = Load<T>(relative.Substring(0, relative.Length - ".json".Length));
+                    if (asset != null)
+                        found.Add(asset);
                 }
             }
-            else
-            {
-                string extension = typeof(ScriptableObject).IsAssignableFrom(typeof(T)) ? ".json"
-                    : typeof(T) == typeof(TextAsset) ? ".txt" : ".png";
-                string dir = Path.Combine(Root, path);
-                if (Directory.Exists(dir))
-                {
-                    foreach (string file in Directory.GetFiles(dir, "*" + extension, SearchOption.AllDirectories))
-                    {
-                        string relative = Path.GetRelativePath(Root, file).Replace('\\', '/');
-                        T asset = Load<T>(relative.Substring(0, relative.Length - extension.Length));
-                        if (asset != null)
-                            found.Add(asset);
-                    }
-                }
-            }
-            return found.Where(a => a != null).OrderBy(a => a.name, StringComparer.Ordinal).ToArray();
+            return found.OrderBy(a => a.name, StringComparer.Ordinal).ToArray();
         }
 
         private static string Normalize(string path)
@@ -173,43 +151,17 @@ namespace UnityEngine
             }
         }
 
-        // The class of a JSON asset: its "$type", else the one type among T and its subclasses that has every key
-        // (several: the one named like a folder of the path, e.g. BallInfo for Balls/...).
+        // The class of a JSON asset: the subclass of type its "$type" names, else type.
         private static Type AssetType(string path, Type type, JsonElement json)
         {
-            List<Type> candidates;
-            if (!subclasses.TryGetValue(type, out candidates))
-                subclasses[type] = candidates = type.Assembly.GetTypes().Where(t => type.IsAssignableFrom(t) && !t.IsAbstract).ToList();
             JsonElement named;
-            if (json.ValueKind == JsonValueKind.Object && json.TryGetProperty("$type", out named))
-            {
-                Type t = candidates.FirstOrDefault(c => c.Name == named.GetString() || c.FullName == named.GetString());
-                if (t != null)
-                    return t;
-                Console.Error.WriteLine("Resources: " + path + ": unknown $type " + named.GetString());
-            }
-            if (candidates.Count <= 1)
+            if (json.ValueKind != JsonValueKind.Object || !json.TryGetProperty("$type", out named))
                 return type;
-            var keys = json.ValueKind == JsonValueKind.Object ? json.EnumerateObject().Select(p => p.Name).Where(k => k != "$type").ToList() : new List<string>();
-            var fitting = candidates.Where(c =>
-            {
-                var names = new HashSet<string>(Fields.SerializedFields(c).Select(f => f.Name));
-                return keys.All(names.Contains);
-            }).ToList();
-            if (fitting.Count == 1)
-                return fitting[0];
-            string[] folders = path.Split('/');
-            var byFolder = fitting.Where(c =>
-            {
-                string stem = c.Name.EndsWith("Info", StringComparison.Ordinal) ? c.Name.Substring(0, c.Name.Length - 4) : c.Name;
-                return folders.Take(folders.Length - 1).Any(d => d.StartsWith(stem, StringComparison.OrdinalIgnoreCase));
-            }).ToList();
-            if (byFolder.Count == 1)
-                return byFolder[0];
-            if (!type.IsAbstract && fitting.Contains(type))
-                return type;
-            Console.Error.WriteLine("Resources: " + path + ": cannot tell its class; add \"$type\"");
-            return fitting.Count > 0 ? fitting[0] : type;
+            Type t = type.Assembly.GetType(named.GetString());
+            if (t != null && type.IsAssignableFrom(t))
+                return t;
+            Console.Error.WriteLine("Resources: " + path + ": unknown $type " + named.GetString());
+            return type;
         }
 
         private static void Populate(object target, JsonElement json, string path)
