@@ -22,6 +22,7 @@ public class Play : IDisposable
         // subscribes after hiding, so it never unsubscribes and would outlive its test.
         typeof(Adman).GetField("OnGetReward", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Adman.rewardedAdReady = true;
+        UnityEngine.Random.InitState(1);   // the same draws on every run
         host = new GameHost(save);
     }
 
