@@ -134,24 +134,13 @@ public class PanelsTests
         }
     }
 
-    // Job 13: the rate prompt after Level4 (id 003) on, not before; shop panels open when money, lives or tickets are short.
+    // Job 13: the rate prompt after Level4 (id 003) on, not before. (Shop panels opened on demand are
+    // checked with the map, shop and prize wheel tests.)
     [Fact]
-    public void RatePromptAndShopPanelsOnDemand()
+    public void RatePromptFromLevel4On()
     {
         using (Play p = new Play())
         {
-            GuiManager.lives = 0;
-            Assert.False(p.Shown("LivesPanel"));
-            p.Click("Level1");
-            Assert.True(p.Shown("LivesPanel"));
-            p.Click("BuyLivesCoins");
-            Assert.True(p.Shown("CoinsPanel"));
-            p.Click("BuyCoinsHardCoins");
-            Assert.True(p.Shown("HardCoinsPanel"));
-            p.Click("RouletteButton");
-            p.Click("Spin");
-            Assert.True(p.Shown("TicketsPanel"));
-            GuiManager.lives = 10;
             LevelManager.levels[2].unlock = true;
             LevelManager.levels[3].unlock = true;
             foreach (string level in new[] { "Level1", "Level3", "Level4" })
