@@ -47,8 +47,9 @@ public class ExtraVideoRewardInGame : MonoBehaviour {
     void DisablePanel(){
         CancelInvoke();
         // Re-running GameManager.Awake restarts the clock and resets shots and score, adding the
-        // bonus if extra is set.
+        // bonus if extra is set; the bonus is then spent.
         gm.Awake();
+        GameManager.extra = false;
         gameObject.SetActive(false);
         inGamePanel.SetActive(true);
     }
@@ -80,7 +81,7 @@ public class ExtraVideoRewardInGame : MonoBehaviour {
         }
         active = false; 
         // extra must be set before DisablePanel, because GameManager.Awake reads it to add 3 shots
-        // or 10 seconds and then clears it.
+        // or 10 seconds and DisablePanel then clears it.
         GameManager.extra = true;
         DisablePanel();
     }
@@ -98,7 +99,7 @@ public class ExtraVideoRewardInGame : MonoBehaviour {
         var secs = new System.TimeSpan(0,0,level.secs);
         // Seconds are not zero-padded: 90 shows "1:30", but 65 shows "1:5".
         currentAmountText.text = (level.shoots > 0) ? level.shoots.ToString() : (secs.Minutes + ":" + secs.Seconds).ToString();
-        extraAmountText.text = (level.shoots > 0) ? "5" : "30";
+        extraAmountText.text = (level.shoots > 0) ? "3" : "10";
         extraTypeText.text = (level.shoots > 0) ? "SHOTS" : "TIME";
         infoText.text = SentencesReader.instance.Translation((level.shoots > 0) ? 103 : 104);
 

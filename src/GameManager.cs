@@ -85,8 +85,8 @@ public class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Public so a restart can re-run it; extra adds 3 shots or 10 seconds once and is then
-    /// cleared.
+    /// Public so a restart can re-run it; extra adds 3 shots or 10 seconds until the start offer
+    /// clears it.
     /// </summary>
     public void Awake()
     {
@@ -109,8 +109,6 @@ public class GameManager : MonoBehaviour {
             clock.totalTime = new System.TimeSpan(0, 0, clock.secs);
             clock.RestartTime();
         }
-
-        extra = false;
     }
 
     void OnEnable()

@@ -12,9 +12,9 @@ public class LivesReward : MonoBehaviour {
 
     void OnEnable()
     {
+        Adman.OnGetReward += GetReward;
         // The button hides itself when no rewarded ad is ready.
         gameObject.SetActive(Adman.instance.CheckRewardedAdIsReady());
-        Adman.OnGetReward += GetReward;
     }
 
     void OnDisable()

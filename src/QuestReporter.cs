@@ -138,7 +138,7 @@ public class QuestReporter : MonoBehaviour
                 // target quests add 1 per hit.
                 if (questInfo.questId.ToLower().Contains("consecutive") && dianasInARow >= questInfo.steps)
                     QuestManager.ReportQuest(questInfo.questId, dianasInARow);
-                else
+                else if (!questInfo.questId.ToLower().Contains("consecutive"))
                     QuestManager.ReportQuest(questInfo.questId, 1);
             }
         }

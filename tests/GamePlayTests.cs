@@ -164,7 +164,7 @@ public class GamePlayTests
         }
     }
 
-    // Level004: a hit on the shown target gives 50; a goal elsewhere gives nothing.
+    // Level004: a hit on the shown target gives 50 and stops the ball; a goal elsewhere gives nothing; only hits in a row complete the streak quest.
     [Fact]
     public void TargetsOnlyScore()
     {
@@ -181,8 +181,12 @@ public class GamePlayTests
             OpenLevel(p, 5);
             p.Click("NoThanks");
             p.host.Wait(2f);
+            QuestManager.GetQuestByIndex(0).questId = "bullseyeConsecutive";
             Vector2 at = spots[p.Text("TargetInGoal")];
-            p.Shot(at.x, at.y);
+            p.host.Swipe(540, 300, at.x, at.y);
+            p.host.Wait(1.7f);
+            Assert.False(p.Shown("GoalFx"));
+            p.host.Wait(1.3f);
             Assert.Equal("50", p.Text("Score"));
             Vector2 other = spots.First(s => s.Key != p.Text("TargetInGoal")).Value;
             p.host.Swipe(540, 300, other.x, other.y);
@@ -190,6 +194,12 @@ public class GamePlayTests
             Assert.True(p.Shown("GoalFx"));
             p.host.Wait(1.3f);
             Assert.Equal("50", p.Text("Score"));
+            for (int i = 0; i < 2; i++)
+            {
+                at = spots[p.Text("TargetInGoal")];
+                p.Shot(at.x, at.y);
+                Assert.Equal(i == 1, QuestManager.GetQuestByIndex(0).IsCompleted());
+            }
         }
     }
 
@@ -251,7 +261,7 @@ public class GamePlayTests
         }
     }
 
-    // Pause, resume, restart (no life spent), the lose panel without a video, and the pause menu back to the map.
+    // Pause, resume, restart (no life spent), the lose panel without a video (its hidden button pays no later video), and the pause menu back to the map.
     [Fact]
     public void PauseRestartLoseAndMenu()
     {
@@ -281,6 +291,9 @@ public class GamePlayTests
             p.Click("Menu");
             p.host.Wait(1f);
             Assert.Equal("Map", SceneManager.GetActiveScene().name);
+            Adman.rewardedAdReady = true;
+            p.Click("AddCoins");
+            p.Click("VideoCoins");
             Assert.Equal(9, GuiManager.lives);
         }
     }

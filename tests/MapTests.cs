@@ -215,7 +215,7 @@ public class MapTests
         }
     }
 
-    // Job 4 and 6: PlayVideo needs an ad, then loads the level with 3 more shots.
+    // Job 4 and 6: PlayVideo needs an ad, then loads the level with 3 more shots, kept past the start offer; a restart has none.
     [Fact]
     public void PlayVideoGivesExtraShots()
     {
@@ -231,9 +231,15 @@ public class MapTests
             Adman.rewardedAdReady = true;
             p.Click("PlayVideo");
             p.host.Wait(0.5f);
-            Assert.True(p.Shown("WatchVideoExtra"));
+            Assert.Equal("3", p.Text("StartExtraAmount"));
+            p.Click("NoThanks");
             Assert.Equal(8, GameManager.currentShoots);
             Assert.Equal(9, GuiManager.lives);
+            p.Click("Pause");
+            p.Click("Restart");
+            p.host.Wait(0.5f);
+            p.Click("NoThanks");
+            Assert.Equal(5, GameManager.currentShoots);
         }
     }
 

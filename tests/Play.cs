@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,9 +17,6 @@ public class Play : IDisposable
 
     public Play()
     {
-        // A new run starts with no ad listeners: a LivesReward that hid itself for want of an ad
-        // subscribes after hiding, so it never unsubscribes and would outlive its test.
-        typeof(Adman).GetField("OnGetReward", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         Adman.rewardedAdReady = true;
         UnityEngine.Random.InitState(1);   // the same draws on every run
         host = new GameHost(save);

@@ -152,20 +152,37 @@ public class Shoot : MonoBehaviour
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
+        for (Transform t = other.transform; t != null; t = t.parent)
+        {
+            if (t.GetComponent<GoalKeeper>() != null || t.GetComponent<Wall>() != null)
+            {
+                Stop();
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// So does a solid body in front of the goal line (a target); one behind it (a box in the net)
+    /// is reached only after the goal is counted.
+    /// </summary>
+    void OnCollisionEnter(Collision collision)
+    {
+        if (collision.collider.bounds.max.z < GoalDetermine.share.transform.position.z)
+        {
+            Stop();
+        }
+    }
+
+    void Stop()
+    {
         if (!simulate || !GoalDetermine.share.inPlay)
         {
             return;
         }
 
-        for (Transform t = other.transform; t != null; t = t.parent)
-        {
-            if (t.GetComponent<GoalKeeper>() != null || t.GetComponent<Wall>() != null)
-            {
-                rb.velocity = Vector3.zero;
-                rb.isKinematic = true;
-                GoalDetermine.share.Finish(false, Area.None);
-                return;
-            }
-        }
+        rb.velocity = Vector3.zero;
+        rb.isKinematic = true;
+        GoalDetermine.share.Finish(false, Area.None);
     }
 }
