@@ -151,7 +151,7 @@ public static class GamePlayScene
 
         // Sounds.
         GameObject audio = Ui.Thing("Audio", null, Vector3.zero);
-        GameObject music = Ui.Thing("Music", audio, Vector3.zero);
+        GameObject music = Ui.Thing("StadiumMusic", audio, Vector3.zero);
         music.AddComponent<AudioSource>().clip = new AudioClip { name = "stadium-music" };
         music.AddComponent<MusicSetter>();
         music.AddComponent<PlayOnEnable>();
@@ -167,6 +167,8 @@ public static class GamePlayScene
         hudSetter.clock = clock;
 
         GameObject inGame = Ui.Node("InGame", hud);
+        // Beside InGame, which the start offer hides, so it hears the first turn's preparation.
+        Ui.Label("Distance", hud).gameObject.AddComponent<DistanceSetter>();
         GameObject timeLabel = Ui.Picture("TimeLabel", inGame).gameObject;
         hudSetter.timeLabel = timeLabel;
         hudSetter.time = Ui.Label("Time", timeLabel);
@@ -179,7 +181,6 @@ public static class GamePlayScene
         {
             hudSetter.starsProgress.Add(Ui.Picture("StarFill" + i, Ui.Node("StarBar" + i, inGame)));
         }
-        Ui.Label("Distance", inGame).gameObject.AddComponent<DistanceSetter>();
         Ui.Button("Pause", inGame, hudSetter.Pause);
         GameObject swipeHint = Ui.Label("SwipeHint", inGame, "Swipe or tap the goal to shoot").gameObject;
         swipeHint.SetActive(false);
@@ -228,8 +229,8 @@ public static class GamePlayScene
         hudSetter.winPanel = win;
         Ui.Label("WinTitle", win, "LEVEL COMPLETE");
         StarSound starSound = win.AddComponent<StarSound>();
-        starSound.good = Ui.Thing("StarGood", win, Vector3.zero).AddComponent<AudioSource>();
-        starSound.evil = Ui.Thing("StarBad", win, Vector3.zero).AddComponent<AudioSource>();
+        starSound.good = Ui.Sound(Ui.Thing("StarGood", win, Vector3.zero));
+        starSound.evil = Ui.Sound(Ui.Thing("StarBad", win, Vector3.zero));
         hudSetter.starsWin = Stars("WinStar", win);
         foreach (Toggle star in hudSetter.starsWin)
             star.onValueChanged.AddListener(on => starSound.PlaySound(star));

@@ -13,7 +13,7 @@ public static class MapScene
 {
     // Panels that buttons built before them open or that later parts list (set while building).
     static GameObject livesPanel, coinsPanel, hardCoinsPanel, ticketsPanel;
-    static GameObject questPanel, settingsPanel, customizeScreen, rouletteScreen;
+    static GameObject preGamePanel, questPanel, settingsPanel, customizeScreen, rouletteScreen;
     static GameObject showcaseModels;
     static CamPointsManager camPoints;
     static QuestHelper questHelper;
@@ -45,7 +45,7 @@ public static class MapScene
         Messages(canvas);
 
         // The map opens the last level's pre-game panel unless one of these is up.
-        scroll.dontOpenWithThisPanels.AddRange(new[] { questPanel, settingsPanel, customizeScreen, rouletteScreen, livesPanel, coinsPanel, hardCoinsPanel, ticketsPanel });
+        scroll.dontOpenWithThisPanels.AddRange(new[] { preGamePanel, questPanel, settingsPanel, customizeScreen, rouletteScreen, livesPanel, coinsPanel, hardCoinsPanel, ticketsPanel });
         scroll.dontOpenWithThisPanels.AddRange(hints);
         scroll.dontOpenWithThisPanels.AddRange(stories);
     }
@@ -132,6 +132,7 @@ public static class MapScene
         foreach (BootInfo boots in GuiManager.boots)
             showcase.bootSkins.Add(boots.skin);
         showcase.angle = 360f / showcase.bootSkins.Count;
+        showcase.speed = 360f;      // degrees a second: a step turns in well under a second
         for (int i = 0; i < showcase.bootSkins.Count; i++)
         {
             Material mat = Mat("ShowcaseBoots" + (i + 1));
@@ -283,7 +284,7 @@ public static class MapScene
     {
         GameObject root = Ui.Node("PreGame", canvas);
         PreGameSetter setter = root.AddComponent<PreGameSetter>();
-        GameObject panel = Panel("PreGamePanel", root);
+        GameObject panel = preGamePanel = Panel("PreGamePanel", root);
         setter.panel = panel;
 
         setter.levelName = Ui.Label("LevelName", panel);
@@ -357,16 +358,16 @@ public static class MapScene
         Close("CloseSettings", settingsPanel);
     }
 
-    // The settings toggles, also in GamePlay's pause panel; built showing the saved values, so
-    // opening the panel changes nothing.
+    // The settings toggles, also in GamePlay's pause panel; SettingsManager shows the saved values
+    // when the panel opens.
     public static void SettingsToggles(GameObject panel, string music, string sound, string precision)
     {
         SettingsManager settings = panel.AddComponent<SettingsManager>();
-        settings.musicToggle = Ui.Toggle(music, panel, SettingsManager.music);
+        settings.musicToggle = Ui.Toggle(music, panel);
         settings.musicToggle.onValueChanged.AddListener(on => settings.ChangeMusic());
-        settings.fxToggle = Ui.Toggle(sound, panel, SettingsManager.fx);
+        settings.fxToggle = Ui.Toggle(sound, panel);
         settings.fxToggle.onValueChanged.AddListener(on => settings.ChangeFx());
-        settings.precisionToggle = Ui.Toggle(precision, panel, SettingsManager.precisionMode);
+        settings.precisionToggle = Ui.Toggle(precision, panel);
         settings.precisionToggle.onValueChanged.AddListener(on => settings.ChangeMode());
     }
 
@@ -617,7 +618,7 @@ public static class MapScene
         for (int i = 0; i < ids.Length; i++)
         {
             GameObject panel = Panel("Story" + ids[i], root);
-            panel.AddComponent<AudioSource>();
+            Ui.Sound(panel);
             panel.AddComponent<PlayOnEnable>();
             manager.stories.Add(Ui.Story(ids[i], panel, "Story" + ids[i] + "Text", 201 + i));
             panels.Add(panel);

@@ -41,11 +41,9 @@ public static class Ui
         return button;
     }
 
-    public static Toggle Toggle(string name, GameObject parent, bool isOn = false)
+    public static Toggle Toggle(string name, GameObject parent)
     {
-        Toggle toggle = Node(name, parent).AddComponent<Toggle>();
-        toggle.isOn = isOn;
-        return toggle;
+        return Node(name, parent).AddComponent<Toggle>();
     }
 
     // A sound effect source, muted with the fx setting.

@@ -75,6 +75,7 @@ public class GamePlayTests
             p.Click("WatchVideoExtra");
             p.host.Wait(2f);
             Assert.Equal("8", p.Text("Shots"));
+            Assert.EndsWith("m", p.Text("Distance"));
             Misses(p, 8);
             Assert.Equal("OUT OF SHOTS!", p.Text("ExtraTitle"));
             p.Click("WatchVideoMore");

@@ -159,7 +159,7 @@ public class MapTests
         }
     }
 
-    // Job 3: the map opens the last unlocked level (or its open event) unless a panel is up.
+    // Job 3: the map opens the last unlocked level (or its open event) unless a panel, a tapped level's included, is up.
     [Fact]
     public void MapOpensLastUnlockedLevel()
     {
@@ -178,6 +178,10 @@ public class MapTests
             reopen();
             Assert.Equal("Event", p.Text("LevelName"));
             Assert.True(p.Shown("Event1New"));
+            p.Restart();
+            p.Click("Level1");
+            p.host.Wait(1f);
+            Assert.Equal("Level 1", p.Text("LevelName"));
             GuiManager.lives = 0;
             reopen();
             Assert.True(p.Shown("LivesPanel"));

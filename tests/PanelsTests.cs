@@ -53,9 +53,11 @@ public class PanelsTests
             Assert.True(Muted("Music"));
             p.Click("CloseSettings");
             p.StartLevel("Level1");
-            Assert.True(Muted("Music") && Muted("Audience"));
+            Assert.True(Muted("StadiumMusic") && Muted("Audience"));
             p.Click("Pause");
             Assert.True(On("Precision"));
+            p.Click("Music");
+            Assert.True(SettingsManager.music);
             p.Click("Resume");
             p.host.Tap(333, 1030);
             Assert.Equal(LaserFromCam.instance.target.position, Shoot.share.aimPoint);
