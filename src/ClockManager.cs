@@ -50,14 +50,13 @@ public class ClockManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Zero-padded mm:ss, or h:mm:ss with hours left, for example 01:05. Its caller asks for this
-    /// clock form (textResult false); the text form is not needed.
+    /// Zero-padded mm:ss, for example 01:05. Its caller asks for this clock form (textResult
+    /// false); the text form is not needed.
     /// </summary>
     public string GetCurrentTime(bool textResult = false)
     {
         TimeSpan timer = TimeLeft();
-        int h = (int)timer.TotalHours;
-        return (h > 0 ? h + ":" : string.Empty) + timer.Minutes.ToString("00") + ":" + timer.Seconds.ToString("00");
+        return timer.Minutes.ToString("00") + ":" + timer.Seconds.ToString("00");
     }
 
     /// <summary>

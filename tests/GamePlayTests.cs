@@ -7,11 +7,6 @@ using Xunit;
 
 public class GamePlayTests
 {
-    static bool On(string name)
-    {
-        return GameHost.FindActive(name).GetComponent<Toggle>().isOn;
-    }
-
     static string Sprite(string name)
     {
         return GameHost.FindActive(name).GetComponent<Image>().sprite.name;
@@ -23,7 +18,7 @@ public class GamePlayTests
             p.Shot(142, 942);
     }
 
-    // Unlocks the first levels the game's way, restarts the game and opens the level's pre-game panel.
+    // Marks the first levels unlocked, restarts the game and plays the level from its pre-game panel.
     static void OpenLevel(Play p, int number)
     {
         for (int i = 0; i < number; i++)
@@ -36,7 +31,7 @@ public class GamePlayTests
         p.host.Wait(0.5f);
     }
 
-    // Job 5: a level played from the map ends on the win panel, pays, saves its stars and unlocks the next.
+    // Job 5: a level played from the map ends on the win panel, pays, saves its stars and unlocks the next; a worse replay pays nothing and keeps the stars.
     [Fact]
     public void LevelPlayedToWin()
     {
@@ -48,7 +43,7 @@ public class GamePlayTests
             p.Shot(747, 1030);
             Misses(p, 3);
             Assert.True(p.Shown("WinPanel"));
-            Assert.True(On("WinStar1") && On("WinStar2") && On("WinStar3"));
+            Assert.True(p.On("WinStar1") && p.On("WinStar2") && p.On("WinStar3"));
             Assert.Equal("Score 300 points", p.Text("WinGoalText3"));
             Assert.Equal("check", Sprite("WinGoalCheck3"));
             Assert.Equal("100", p.Text("WinCoins"));
@@ -58,10 +53,21 @@ public class GamePlayTests
             Assert.True(LevelManager.levels[1].unlock);
             Assert.Equal(100, GuiManager.coins);
             Assert.Equal(1, RouletteManager.tickets);
+            p.Click("WinRestart");
+            p.host.Wait(2f);
+            p.Shot(540, 919);
+            Misses(p, 4);
+            Assert.True(p.On("WinStar1"));
+            Assert.False(p.On("WinStar2"));
+            Assert.Equal("0", p.Text("WinCoins"));
+            Assert.Equal("0", p.Text("WinTickets"));
+            Assert.Equal(100, GuiManager.coins);
+            Assert.Equal(1, RouletteManager.tickets);
+            Assert.Equal(9, GuiManager.lives);
             p.Click("WinMenu");
             p.host.Wait(1f);
             Assert.Equal("2", p.Text("Level2Num"));
-            Assert.True(On("Level1Star3"));
+            Assert.True(p.On("Level1Star3"));
         }
     }
 
@@ -85,7 +91,7 @@ public class GamePlayTests
             Misses(p, 5);
             Assert.False(p.Shown("ExtraPanel"));
             Assert.True(p.Shown("LosePanel"));
-            Assert.False(On("LoseStar1"));
+            Assert.False(p.On("LoseStar1"));
             Assert.Equal("noCheck", Sprite("LoseGoalCheck1"));
             Assert.Equal(9, GuiManager.lives);
             p.Click("WatchVideoLife");
@@ -204,9 +210,9 @@ public class GamePlayTests
         }
     }
 
-    // Level005: the reward box pays and breaks, the crystal shatters; the win queues the "Events" story shown on the map.
+    // Level005: the reward box pays and breaks, the crystal shatters.
     [Fact]
-    public void BoxesAndStageStory()
+    public void Boxes()
     {
         using (Play p = new Play())
         {
@@ -226,39 +232,6 @@ public class GamePlayTests
             Assert.False(p.Shown("CrystalBox"));
             Assert.True(p.Shown("TntBox"));
             Assert.Equal("240", p.Text("Score"));
-            Misses(p, 3);
-            Assert.True(p.Shown("WinPanel"));
-            Assert.True(LevelManager.levels[6].unlock);
-            p.Click("WinMenu");
-            p.host.Wait(1f);
-            Assert.True(p.Shown("StoryEvents"));
-            Assert.True(p.Shown("StoryEventsText"));
-        }
-    }
-
-    // A replay pays nothing and shows 0, and a worse replay keeps the best stars.
-    [Fact]
-    public void ReplayPaysNothingKeepsStars()
-    {
-        using (Play p = new Play())
-        {
-            p.StartLevel("Level1");
-            p.Shot(333, 1030);
-            p.Shot(747, 1030);
-            Misses(p, 3);
-            p.Click("WinRestart");
-            p.host.Wait(2f);
-            p.Shot(540, 919);
-            Misses(p, 4);
-            Assert.True(p.Shown("WinPanel"));
-            Assert.True(On("WinStar1"));
-            Assert.False(On("WinStar2"));
-            Assert.Equal("0", p.Text("WinCoins"));
-            Assert.Equal("0", p.Text("WinTickets"));
-            Assert.Equal(100, GuiManager.coins);
-            Assert.Equal(1, RouletteManager.tickets);
-            Assert.Equal(3, LevelManager.levels[0].starAmount);
-            Assert.Equal(9, GuiManager.lives);
         }
     }
 

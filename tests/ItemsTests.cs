@@ -23,7 +23,7 @@ public class ItemsTests
         p.host.Wait(2.5f);
         int sector = RouletteManager.instance.marker.currentSector;
         float z = RouletteManager.instance.roulette.transform.localEulerAngles.z;
-        Assert.Equal(sector, (Mathf.RoundToInt(z / 30f) % 12 + 12) % 12);
+        Assert.Equal(sector, ((int)System.Math.Round(z / 30f) % 12 + 12) % 12);
         return sector;
     }
 
@@ -131,7 +131,7 @@ public class ItemsTests
             p.host.Tap(540, 960);
             p.host.Wait(3f);
             int slot = RouletteManager.instance.miniMarker.currentSector;
-            Assert.Equal(slot, 5 + Mathf.RoundToInt(strip.localPosition.x / 254f));
+            Assert.Equal(slot, 5 + (int)System.Math.Round(strip.localPosition.x / 254f));
             ItemInfo won = skins[slot];
             Assert.True(won.unlock);
             Assert.False(p.Shown("SkinWheel"));

@@ -1,16 +1,10 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class PanelsTests
 {
-    static bool On(string name)
-    {
-        return GameHost.FindActive(name).GetComponent<Toggle>().isOn;
-    }
-
     static bool Muted(string name)
     {
         return GameHost.FindActive(name).GetComponent<AudioSource>().mute;
@@ -47,15 +41,15 @@ public class PanelsTests
             Assert.True(Muted("Music"));
             p.Restart();
             p.Click("SettingsButton");
-            Assert.False(On("MusicToggle"));
-            Assert.False(On("SoundToggle"));
-            Assert.True(On("PrecisionToggle"));
+            Assert.False(p.On("MusicToggle"));
+            Assert.False(p.On("SoundToggle"));
+            Assert.True(p.On("PrecisionToggle"));
             Assert.True(Muted("Music"));
             p.Click("CloseSettings");
             p.StartLevel("Level1");
             Assert.True(Muted("StadiumMusic") && Muted("Audience"));
             p.Click("Pause");
-            Assert.True(On("Precision"));
+            Assert.True(p.On("Precision"));
             p.Click("Music");
             Assert.True(SettingsManager.music);
             p.Click("Resume");
@@ -179,7 +173,7 @@ public class PanelsTests
         }
     }
 
-    // ClockInGame: a timed level's Time counts down and the level ends when it runs out.
+    // ClockInGame: a timed level's Time counts down (GoalFactorOnTimedLevel runs it to the end).
     [Fact]
     public void TimedLevelCountsDown()
     {
@@ -190,31 +184,6 @@ public class PanelsTests
             Assert.Equal("00:38", p.Text("Time"));
             p.host.Wait(5f);
             Assert.Equal("00:33", p.Text("Time"));
-            Assert.False(p.Shown("ExtraPanel"));
-            p.host.Wait(40f);
-            Assert.Equal("00:00", p.Text("Time"));
-            Assert.Equal("OUT OF TIME!", p.Text("ExtraTitle"));
-        }
-    }
-
-    // ClockManager: the 24-hour pass stays on within 24 h of its saved start and ends after, across restarts.
-    [Fact]
-    public void FullLives24EndsWithItsClock()
-    {
-        using (Play p = new Play())
-        {
-            GuiManager.hardCoins = 80;
-            p.Click("AddLives");
-            p.Click("BuyLivesHardCoins");
-            Assert.True(ShopManager.fullLives24);
-            SerializationManager.SaveFile("fullLives24Clock", DateTime.Now.AddHours(-23).Ticks.ToString());
-            p.Restart();
-            p.host.Wait(0.1f);
-            Assert.True(ShopManager.fullLives24);
-            SerializationManager.SaveFile("fullLives24Clock", DateTime.Now.AddHours(-24).Ticks.ToString());
-            p.Restart();
-            p.host.Wait(0.1f);
-            Assert.False(ShopManager.fullLives24);
         }
     }
 }

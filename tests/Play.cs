@@ -39,6 +39,12 @@ public class Play : IDisposable
         return GameHost.FindActive(name) != null;
     }
 
+    /// <summary>Whether an active toggle is on.</summary>
+    public bool On(string name)
+    {
+        return GameHost.FindActive(name).GetComponent<Toggle>().isOn;
+    }
+
     /// <summary>The text an active object shows.</summary>
     public string Text(string name)
     {

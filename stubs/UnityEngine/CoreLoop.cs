@@ -57,11 +57,6 @@ namespace UnityEngine
             Scheduler.RunDue();
             foreach (Animator animator in Components<Animator>())
                 animator.Advance(Time.deltaTime);
-            foreach (MonoBehaviour mb in Behaviours())
-            {
-                if (Running(mb))
-                    Messages.Send(mb, "LateUpdate");
-            }
             Scheduler.RunEndOfFrame();
             RunDestroys();
             SceneManager.LoadPending();

@@ -21,7 +21,6 @@ namespace UnityEngine
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Floor(float f) { return (float)System.Math.Floor(f); }
         public static int CeilToInt(float f) { return (int)System.Math.Ceiling(f); }
-        public static int RoundToInt(float f) { return (int)System.Math.Round(f, System.MidpointRounding.ToEven); }
 
         /// <summary>1 for zero or positive, -1 for negative.</summary>
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
