@@ -66,8 +66,7 @@ public class BallInfo : ItemInfo
         return selected;
     }
     /// <summary>
-    /// Falls back to 0 if the ball is not found; GetSelected returning null makes the itemId read
-    /// throw.
+    /// Falls back to 0 if the ball is not found or none is selected.
     /// </summary>
     public static int GetSelectedIndex()
     {
@@ -75,7 +74,7 @@ public class BallInfo : ItemInfo
         BallInfo selectedItem = GetSelected();
         for (int i = 0; i < GuiManager.balls.Count; i++)
         {
-            if (selectedItem.itemId == GuiManager.balls[i].itemId)
+            if (selectedItem != null && selectedItem.itemId == GuiManager.balls[i].itemId)
             {
                 index = i;
                 break;

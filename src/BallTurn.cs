@@ -7,15 +7,18 @@ public class BallTurn : MonoBehaviour
 {
     private Rigidbody   rg  = null;
     public float        speed = 80;
+    // Kept here: the angle read back from the rotation folds past 90 degrees.
+    private float       angle = 0;
 
 	void Awake ()
     {
         rg = transform.parent.GetComponent<Rigidbody>();
+        angle = transform.localEulerAngles.x;
     }
 
     void Update ()
     {
-        float newSpeed = transform.localEulerAngles.x + (rg.velocity.magnitude * speed * Time.deltaTime);
-        transform.localEulerAngles = new Vector3(newSpeed, 0, 0);
+        angle = Mathf.Repeat(angle + (rg.velocity.magnitude * speed * Time.deltaTime), 360f);
+        transform.localEulerAngles = new Vector3(angle, 0, 0);
     }
 }

@@ -53,7 +53,7 @@ public class BootInfo : ItemInfo
     }
 
     /// <summary>
-    /// Falls back to 0 if no match; a null from GetSelected makes the itemId read throw.
+    /// Falls back to 0 if no match or none is selected.
     /// </summary>
     public static int GetSelectedIndex()
     {
@@ -61,7 +61,7 @@ public class BootInfo : ItemInfo
         BootInfo selectedItem = GetSelected();
         for (int i = 0; i < GuiManager.boots.Count; i++)
         {
-            if (selectedItem.itemId == GuiManager.boots[i].itemId)
+            if (selectedItem != null && selectedItem.itemId == GuiManager.boots[i].itemId)
             {
                 index = i;
                 break;

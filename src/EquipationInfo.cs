@@ -46,7 +46,7 @@ public class EquipationInfo : ItemInfo
 	}
 
     /// <summary>
-    /// Falls back to 0 if no match; a null from GetSelected makes the itemId read throw.
+    /// Falls back to 0 if no match or none is selected.
     /// </summary>
     public static int GetSelectedIndex()
     {
@@ -54,7 +54,7 @@ public class EquipationInfo : ItemInfo
         EquipationInfo selectedItem = GetSelected();
         for (int i = 0; i < GuiManager.equipations.Count; i++)
         {
-            if(selectedItem.itemId == GuiManager.equipations[i].itemId)
+            if(selectedItem != null && selectedItem.itemId == GuiManager.equipations[i].itemId)
             {
                 index = i;
                 break;

@@ -23,8 +23,10 @@ public class ExtraVideoRewardInGame : MonoBehaviour {
     }
 
     void OnEnable () {
-        ActivePanel();
+        // Subscribed first: on levels that skip the offer ActivePanel hides the panel at once, and
+        // OnDisable then takes the handler off again.
         Adman.OnGetReward += GetReward;
+        ActivePanel();
     }
 
     void OnDisable()
@@ -38,10 +40,10 @@ public class ExtraVideoRewardInGame : MonoBehaviour {
 
     void ActivePanel () {
         inGamePanel.SetActive(false);
-        SetSkin();
         // The clock is stopped half a second after the panel opens; DisablePanel cancels this if
-        // the panel closes sooner.
+        // the panel closes sooner, also when SetSkin closes it at once.
         Invoke("DisableClock",0.5f);
+        SetSkin();
     }
 
     void DisablePanel(){
@@ -97,8 +99,8 @@ public class ExtraVideoRewardInGame : MonoBehaviour {
         }
 
         var secs = new System.TimeSpan(0,0,level.secs);
-        // Seconds are not zero-padded: 90 shows "1:30", but 65 shows "1:5".
-        currentAmountText.text = (level.shoots > 0) ? level.shoots.ToString() : (secs.Minutes + ":" + secs.Seconds).ToString();
+        // Seconds are zero-padded: 90 shows "1:30" and 65 shows "1:05".
+        currentAmountText.text = (level.shoots > 0) ? level.shoots.ToString() : (secs.Minutes + ":" + secs.Seconds.ToString("00")).ToString();
         extraAmountText.text = (level.shoots > 0) ? "3" : "10";
         extraTypeText.text = (level.shoots > 0) ? "SHOTS" : "TIME";
         infoText.text = SentencesReader.instance.Translation((level.shoots > 0) ? 103 : 104);

@@ -40,15 +40,14 @@ public class JumpCaster : MonoBehaviour
     void CastJump()
     {
         shot = true;
-        // The static event reaches every listener on each entry, even when shot is already set;
-        // shot clears only on a new turn.
+        // Once a turn: shot clears on a new turn.
         JumpCaster.NotifyWallJump();
     }
 
     void OnTriggerEnter(Collider other)
     {
         // Any tag that contains "Ball" counts.
-        if (other.tag.Contains("Ball"))
+        if (!shot && other.tag.Contains("Ball"))
         {
             CastJump();
         }

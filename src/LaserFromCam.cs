@@ -1,5 +1,7 @@
 using UnityEngine;
 
+// Before the default order, so the shot that a release fires reads the target it moved to.
+[DefaultExecutionOrder(-1)]
 public class LaserFromCam : MonoBehaviour {
     public static LaserFromCam instance;
 
@@ -16,10 +18,9 @@ public class LaserFromCam : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Mouse-up is polled in FixedUpdate, so a release landing on a frame with no physics step can
-	/// be missed.
+	/// Mouse-up is polled every frame, so no release is missed.
 	/// </summary>
-	void FixedUpdate()
+	void Update()
 	{
 		if(Input.GetMouseButtonUp(0))
 			CastLaser();

@@ -52,7 +52,7 @@ public class MapVideoReward : MonoBehaviour
     {
         // Every enabled instance hears the reward event; the name check filters out all but the
         // one that started the ad.
-        if (!currentReward.Contains(this.name))
+        if (currentReward != this.name)
             return;
 
         switch (reward)
@@ -106,9 +106,7 @@ public class MapVideoReward : MonoBehaviour
 
         foreach (string s in showedRewards)
         {
-            // Contains, not equality, so a claimed name that includes this name also hides this
-            // button.
-            if (s.Contains(this.name))
+            if (s == this.name)
             {
                 already = true;
                 break;

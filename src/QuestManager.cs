@@ -79,8 +79,7 @@ public static class QuestManager
 
         foreach(QuestInfo q in QuestManager.quests)
         {
-            if (random <= q.ratio)
-                quests.Add(q);
+            quests.Add(q);
         }
 
         for (int i = 0; i < Enum.GetNames(typeof(QuestManager.slots)).Length; i++)
@@ -93,8 +92,11 @@ public static class QuestManager
                 quests.Remove(info);
         }
 
-        // If every eligible quest is taken or none passed the roll, the list is empty and indexing
-        // fails.
+        // Quests that pass the roll; if none of those is free, any quest that no slot holds.
+        List<QuestInfo> rolled = quests.FindAll(q => random <= q.ratio);
+        if (rolled.Count > 0)
+            quests = rolled;
+
         int selected = UnityEngine.Random.Range(0, quests.Count);
         
         Quest selectedQuest = QuestManager.GetQuestByIndex(index);

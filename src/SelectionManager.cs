@@ -200,12 +200,14 @@ public class SelectionManager: MonoBehaviour
 		OnChangeWear -= SetSkin;
 	}
 
-	// Use this for initialization
+	// Use this for initialization. The indices are set without their change events, which would
+	// reach SetSkin with another list's index; the previews re-read the selection through
+	// ItemInfo.NotifyChangedItemSelected after each call.
 	void InitIndex ()
 	{
-		currentBall 	= BallInfo.GetSelectedIndex ();
-		currentBoots 	= BootInfo.GetSelectedIndex ();
-		currentWear 	= EquipationInfo.GetSelectedIndex ();
+		currentBallR 	= BallInfo.GetSelectedIndex ();
+		currentBootsR 	= BootInfo.GetSelectedIndex ();
+		currentWearR 	= EquipationInfo.GetSelectedIndex ();
 
 		ShowcaseSetter.instance.SetSkin (currentBoots);
 	}

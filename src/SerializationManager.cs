@@ -77,6 +77,7 @@ public static class SerializationManager
 	public static object DeserializeFromStream(MemoryStream stream)
 	{
 		IFormatter formatter = new BinaryFormatter();
+		formatter.Binder = new PlainValuesBinder();
 		stream.Seek(0, SeekOrigin.Begin);
 		object o = formatter.Deserialize(stream);
 		stream.Close();
@@ -92,9 +93,10 @@ public static class SerializationManager
 	{
 		string dir = Application.persistentDataPath + "/" + file + ".dat";
 		
-		FileStream fs = new FileStream(dir, FileMode.Create);
-		
+		// Serialized before the file is opened, so a failure leaves the saved file as it was.
 		byte[] b = new System.Text.UTF8Encoding(true).GetBytes(SerializeToString(info));
+		
+		FileStream fs = new FileStream(dir, FileMode.Create);
 		
 		fs.Write(b, 0, b.Length);
 		
@@ -172,10 +174,13 @@ public static class SerializationManager
 			FileStream fs = new FileStream(dir, FileMode.Open);
 			StreamReader sr = new StreamReader(fs);
 			
-			ret = DeserializeFromString(sr.ReadToEnd());
+			string text = sr.ReadToEnd();
 			
 			sr.Close();
 			fs.Close();
+			
+			// Read after the file is closed, so bad content leaves no handle open.
+			ret = DeserializeFromString(text);
 		}//end if
 		
 		return ret;
@@ -224,10 +229,12 @@ public static class SerializationManager
 			FileStream fs = new FileStream(dir, FileMode.Open);
 			StreamReader sr = new StreamReader(fs);
 
-			ret = Convert.ToInt32(sr.ReadToEnd());
+			string text = sr.ReadToEnd();
 
 			sr.Close();
 			fs.Close();
+
+			ret = Convert.ToInt32(text);
 		}//end if
 		
 		return ret;
@@ -250,10 +257,12 @@ public static class SerializationManager
 			FileStream fs = new FileStream(dir, FileMode.Open);
 			StreamReader sr = new StreamReader(fs);
 			
-			ret = Convert.ToBoolean(sr.ReadToEnd());
+			string text = sr.ReadToEnd();
 			
 			sr.Close();
 			fs.Close();
+			
+			ret = Convert.ToBoolean(text);
 		}//end if
 		
 		return ret;
@@ -307,3 +316,22 @@ public static class SerializationManager
 		return result;
 	}
 }///
+
+/// <summary>
+/// Save files hold plain values: primitives, strings and arrays of them, always bound to the core
+/// library's types. Any other type that a file names is refused, so a changed save file can't make
+/// the formatter build it.
+/// </summary>
+class PlainValuesBinder : SerializationBinder
+{
+	public override Type BindToType(string assemblyName, string typeName)
+	{
+		Type type = typeof(object).Assembly.GetType(typeName);
+		Type element = type != null && type.IsArray ? type.GetElementType() : type;
+
+		if (element == null || !(element.IsPrimitive || element == typeof(string)))
+			throw new SerializationException("A save file holds no " + typeName);
+
+		return type;
+	}
+}

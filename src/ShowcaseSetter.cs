@@ -72,7 +72,7 @@ public class ShowcaseSetter : MonoBehaviour
             // wrapping modulo skin count.
             int lastMat = currentMat + 4;
             if (lastMat > bootMats.Count - 1)
-                lastMat -= bootMats.Count - 1;
+                lastMat -= bootMats.Count;
             int skinIndex = 0;
 
             if (i <= lastMat)

@@ -220,14 +220,17 @@ public class ItemsTests
         }
     }
 
-    // Draws never repeat a held quest; a step goes to the first open matching slot; only complete quests pay.
+    // Draws never repeat a held quest, also when no free quest passes the roll (only ratio 50 in the
+    // pool); a step goes to the first open matching slot; only complete quests pay.
     [Fact]
     public void QuestSlotsDrawDistinctReportToOpenMatchesAndClaimOnlyComplete()
     {
         using (Play p = new Play())
         {
+            foreach (var pool in new[] { QuestManager.quests, QuestManager.quests.FindAll(q => q.ratio < 100) })
             for (int seed = 0; seed < 20; seed++)
             {
+                QuestManager.quests = pool;
                 Random.InitState(seed);
                 for (int i = 0; i < 3; i++)
                     QuestManager.GetQuestByIndex(i).ResetSlot();
@@ -237,6 +240,7 @@ public class ItemsTests
                 Assert.Equal(3, drawn.Distinct().Count());
                 Assert.All(drawn, id => Assert.Contains(QuestManager.quests, q => q.questId == id));
             }
+            QuestManager.quests = null;
             string[] ids = { "goalsPlain", "goalsAreaTop", "goalsPlain" };
             for (int i = 0; i < 3; i++)
                 QuestManager.GetQuestByIndex(i).questId = ids[i];

@@ -43,7 +43,7 @@ public class MapTests
         }
     }
 
-    // Rule: SerializationManager round trips each kind; defaults when nothing is saved.
+    // Rule: SerializationManager round trips each kind and reads no other type; defaults when nothing is saved.
     [Fact]
     public void SavedValuesRoundTripAndDefault()
     {
@@ -57,6 +57,8 @@ public class MapTests
             Assert.True(SM.ReadFileBool("b"));
             Assert.Equal("text", SM.ReadFileString("s"));
             Assert.Equal(new[] { 1, 2, 3 }, (int[])SM.ReadFileObject("o"));
+            SM.SaveFile("list", new System.Collections.Generic.List<int> { 1 });
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => SM.ReadFileObject("list"));
             Assert.Equal(7, SM.ReadFileInt("none", 7));
             Assert.True(SM.ReadFileBool("none", true));
             Assert.Equal(string.Empty, SM.ReadFileString("none"));

@@ -108,9 +108,21 @@ namespace UnityEngine
             return list;
         }
 
+        private static readonly Dictionary<Type, int> executionOrders = new Dictionary<Type, int>();
+
+        // By DefaultExecutionOrder, then in scene order.
         private static List<MonoBehaviour> Behaviours()
         {
-            return Components<MonoBehaviour>();
+            return Components<MonoBehaviour>().OrderBy(mb =>
+            {
+                int order;
+                if (!executionOrders.TryGetValue(mb.GetType(), out order))
+                {
+                    var attribute = (DefaultExecutionOrder)Attribute.GetCustomAttribute(mb.GetType(), typeof(DefaultExecutionOrder));
+                    executionOrders[mb.GetType()] = order = attribute == null ? 0 : attribute.order;
+                }
+                return order;
+            }).ToList();
         }
 
         private static bool Running(MonoBehaviour mb)

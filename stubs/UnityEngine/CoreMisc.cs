@@ -181,6 +181,18 @@ namespace UnityEngine
     public sealed class ExecuteInEditMode : Attribute
     {
     }
+
+    /// <summary>Scripts with a lower order get FixedUpdate and Update first; the default is 0.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class DefaultExecutionOrder : Attribute
+    {
+        public DefaultExecutionOrder(int order)
+        {
+            this.order = order;
+        }
+
+        public int order { get; private set; }
+    }
 }
 
 // Namespaces the scripts only import.
