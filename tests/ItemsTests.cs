@@ -228,17 +228,19 @@ public class ItemsTests
         using (Play p = new Play())
         {
             foreach (var pool in new[] { QuestManager.quests, QuestManager.quests.FindAll(q => q.ratio < 100) })
-            for (int seed = 0; seed < 20; seed++)
             {
                 QuestManager.quests = pool;
-                Random.InitState(seed);
-                for (int i = 0; i < 3; i++)
-                    QuestManager.GetQuestByIndex(i).ResetSlot();
-                for (int i = 0; i < 3; i++)
-                    QuestManager.GenerateQuest(i);
-                string[] drawn = { Slot(0), Slot(1), Slot(2) };
-                Assert.Equal(3, drawn.Distinct().Count());
-                Assert.All(drawn, id => Assert.Contains(QuestManager.quests, q => q.questId == id));
+                for (int seed = 0; seed < 20; seed++)
+                {
+                    Random.InitState(seed);
+                    for (int i = 0; i < 3; i++)
+                        QuestManager.GetQuestByIndex(i).ResetSlot();
+                    for (int i = 0; i < 3; i++)
+                        QuestManager.GenerateQuest(i);
+                    string[] drawn = { Slot(0), Slot(1), Slot(2) };
+                    Assert.Equal(3, drawn.Distinct().Count());
+                    Assert.All(drawn, id => Assert.Contains(QuestManager.quests, q => q.questId == id));
+                }
             }
             QuestManager.quests = null;
             string[] ids = { "goalsPlain", "goalsAreaTop", "goalsPlain" };

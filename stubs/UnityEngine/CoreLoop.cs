@@ -113,16 +113,18 @@ namespace UnityEngine
         // By DefaultExecutionOrder, then in scene order.
         private static List<MonoBehaviour> Behaviours()
         {
-            return Components<MonoBehaviour>().OrderBy(mb =>
+            return Components<MonoBehaviour>().OrderBy(mb => ExecutionOrder(mb.GetType())).ToList();
+        }
+
+        private static int ExecutionOrder(Type type)
+        {
+            int order;
+            if (!executionOrders.TryGetValue(type, out order))
             {
-                int order;
-                if (!executionOrders.TryGetValue(mb.GetType(), out order))
-                {
-                    var attribute = (DefaultExecutionOrder)Attribute.GetCustomAttribute(mb.GetType(), typeof(DefaultExecutionOrder));
-                    executionOrders[mb.GetType()] = order = attribute == null ? 0 : attribute.order;
-                }
-                return order;
-            }).ToList();
+                var attribute = (DefaultExecutionOrder)Attribute.GetCustomAttribute(type, typeof(DefaultExecutionOrder));
+                executionOrders[type] = order = attribute == null ? 0 : attribute.order;
+            }
+            return order;
         }
 
         private static bool Running(MonoBehaviour mb)
