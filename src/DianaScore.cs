@@ -48,7 +48,7 @@ public class DianaScore : MonoBehaviour
     /// </summary>
     private void InstanceFx()
     {
-        GameObject parFx = (GameObject)Instantiate(fxPrefab);
+        GameObject parFx = Instantiate(fxPrefab);
 
         parFx.transform.localScale = Vector3.one;
         parFx.transform.eulerAngles = Vector3.zero;

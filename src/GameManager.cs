@@ -116,14 +116,14 @@ public class GameManager : MonoBehaviour {
         SetLevel += LevelSetup;
         // The clock field must already be set in the inspector on untimed levels, since Awake
         // assigns it only when secs > 0.
-        this.clock.OnFinishWait += (ClockInGame.EventHandler)GameManager.NotifyFinish;
+        this.clock.OnFinishWait += GameManager.NotifyFinish;
         GoalDetermine.EventFinishShoot += Goal;
     }
 
     void OnDisable()
     {
         SetLevel -= LevelSetup;
-        this.clock.OnFinishWait -= (ClockInGame.EventHandler)GameManager.NotifyFinish;
+        this.clock.OnFinishWait -= GameManager.NotifyFinish;
         GoalDetermine.EventFinishShoot -= Goal;
     }
 

@@ -118,11 +118,11 @@ public class HudSetter : MonoBehaviour
                 switch (i)
                 {
                     case 0:
-                        progress = (float)GameManager.currentScore / (float)currentLevel.starLevels[i];
+                        progress = (float)GameManager.currentScore / currentLevel.starLevels[i];
                         break;
                     case 1:
                     case 2:
-                        progress = (float)(GameManager.currentScore - currentLevel.starLevels[i-1]) / (float)(currentLevel.starLevels[i] - currentLevel.starLevels[i-1]);
+                        progress = (float)(GameManager.currentScore - currentLevel.starLevels[i-1]) / (currentLevel.starLevels[i] - currentLevel.starLevels[i-1]);
                         break;
                 }
 

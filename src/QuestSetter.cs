@@ -92,7 +92,7 @@ public class QuestSetter : MonoBehaviour
 
         // Steps of zero would divide by zero; progress over steps is not clamped, so overshoot
         // fills fully.
-        progressBar.fillAmount = (float)currentSlot.currentStep / (float)info.steps;
+        progressBar.fillAmount = (float)currentSlot.currentStep / info.steps;
         barAmount.text = currentSlot.currentStep + "/" + info.steps;
 
         rewardAmount.text = "+" + info.reward;

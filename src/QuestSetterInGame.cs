@@ -85,7 +85,7 @@ public class QuestSetterInGame : MonoBehaviour
             questName.text = questName.text.Replace("#AREA#", tradTitle);
         }
 
-        progressBar.fillAmount = (float)currentSlot.currentStep / (float)info.steps;
+        progressBar.fillAmount = (float)currentSlot.currentStep / info.steps;
         barAmount.text = currentSlot.currentStep + "/" + info.steps;
 
         // Activates the popup; something else must hide it for queued updates to proceed.
