@@ -74,9 +74,7 @@ public static class GuiManager
 		}
 		set
 		{
-			int l = 0;
-
-			l = value;
+			int l = value;
 
 			if(value >= maxLives)
 				l = maxLives;

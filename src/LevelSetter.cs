@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using DG.Tweening;
 
 /// <summary>
 /// A level button: number, stars and lock look, plus the checks before play starts.
@@ -43,16 +44,16 @@ public class LevelSetter : MonoBehaviour
         }
 
         // starsParent is null with no toggles, which makes this line throw.
-        UnityEngine.UI.Mask mask = starsParent.transform.parent.GetComponentInChildren<UnityEngine.UI.Mask>();
+        Mask mask = starsParent.transform.parent.GetComponentInChildren<Mask>();
         if (mask != null)
         {
             eventMask = mask.gameObject;
         }
 
-        DG.Tweening.DOTweenAnimation dOTweenAnimation = starsParent.transform.parent.GetComponentInChildren<DG.Tweening.DOTweenAnimation>();
-        if (dOTweenAnimation != null)
+        DOTweenAnimation tween = starsParent.transform.parent.GetComponentInChildren<DOTweenAnimation>();
+        if (tween != null)
         {
-            eventScale = dOTweenAnimation.gameObject;
+            eventScale = tween.gameObject;
 
         }
     }

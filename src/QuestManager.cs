@@ -106,8 +106,7 @@ public static class QuestManager
     public static Quest GetQuestByIndex(int index)
     {
         // A new wrapper each call; its values always come from storage, never from memory.
-        Quest quest = new Quest(index);
-        return quest;
+        return new Quest(index);
     }
 
     public static QuestInfo GetQuestInfoById(string questId)
