@@ -31,7 +31,7 @@ public class GamePlayTests
         p.host.Wait(0.5f);
     }
 
-    // Job 5: a level played from the map ends on the win panel, pays, saves its stars and unlocks the next; a worse replay pays nothing and keeps the stars.
+    // A level played from the map ends on the win panel, pays, saves its stars and unlocks the next; a worse replay pays nothing and keeps the stars.
     [Fact]
     public void LevelPlayedToWin()
     {
@@ -71,7 +71,7 @@ public class GamePlayTests
         }
     }
 
-    // Job 6: start video +3 shots, one extra video +5 shots on running out, then the lose panel's video gives a life.
+    // Start video +3 shots, one extra video +5 shots on running out, then the lose panel's video gives a life.
     [Fact]
     public void VideosInPlay()
     {

@@ -32,7 +32,7 @@ public class ItemsTests
         return QuestManager.GetQuestByIndex(i).questId;
     }
 
-    // Job 8: browse balls (wrapping back), buy with gold first, equip; GameManager.currentBall follows, saved.
+    // Browse balls (wrapping back), buy with gold first, equip; GameManager.currentBall follows, saved.
     [Fact]
     public void CustomizeBrowsesBuysWithGoldFirstAndEquips()
     {
@@ -103,7 +103,7 @@ public class ItemsTests
         }
     }
 
-    // Job 9: the tap stops the wheel on the sector under the marker, which pays; a ball sector runs the skin strip.
+    // The tap stops the wheel on the sector under the marker, which pays; a ball sector runs the skin strip.
     [Fact]
     public void PrizeWheelPaysTheSectorUnderTheMarkerAndSkinStripUnlocksTheItem()
     {
@@ -175,7 +175,7 @@ public class ItemsTests
         }
     }
 
-    // Job 10: slots from data, goals in GamePlay show in the map panel, claims pay gold or lives and draw anew.
+    // Slots from data, goals in GamePlay show in the map panel, claims pay gold or lives and draw anew.
     [Fact]
     public void QuestsFillFromDataProgressInPlayAndClaimByType()
     {

@@ -26,7 +26,7 @@ public class MapTests
             GuiManager.coins = amount;
     }
 
-    // Job 1: values earned in one run show in the next.
+    // Values earned in one run show in the next.
     [Fact]
     public void EarnedValuesShowAfterRestart()
     {
@@ -67,7 +67,7 @@ public class MapTests
         }
     }
 
-    // Job 2: a gain shows first, the total half a second later; a loss shows at once.
+    // A gain shows first, the total half a second later; a loss shows at once.
     [Fact]
     public void WalletShowsGainThenTotal()
     {
@@ -89,7 +89,7 @@ public class MapTests
         }
     }
 
-    // Job 2: FULL, the count, at zero a countdown kept across runs, refilling after 20 min.
+    // FULL, the count, at zero a countdown kept across runs, refilling after 20 min.
     [Fact]
     public void LivesCountdownSurvivesRestartAndRefills()
     {
@@ -128,7 +128,7 @@ public class MapTests
         }
     }
 
-    // Job 3: lock look, stars, star total; locked, star-gated, no-lives taps; free play costs no life.
+    // Lock look, stars, star total; locked, star-gated, no-lives taps; free play costs no life.
     [Fact]
     public void LevelButtonsShowLocksStarsAndCheckTaps()
     {
@@ -161,7 +161,7 @@ public class MapTests
         }
     }
 
-    // Job 3: the map opens the last unlocked level (or its open event) unless a panel, a tapped level's included, is up.
+    // The map opens the last unlocked level (or its open event) unless a panel, a tapped level's included, is up.
     [Fact]
     public void MapOpensLastUnlockedLevel()
     {
@@ -191,7 +191,7 @@ public class MapTests
         }
     }
 
-    // Job 4: the panel shows the level; Play spends a life (not with the pass), marks it played.
+    // The panel shows the level; Play spends a life (not with the pass), marks it played.
     [Fact]
     public void PreGameShowsLevelAndPlaySpendsLife()
     {
@@ -221,7 +221,7 @@ public class MapTests
         }
     }
 
-    // Job 4 and 6: PlayVideo needs an ad, then loads the level with 3 more shots, kept past the start offer; a restart has none.
+    // PlayVideo needs an ad, then loads the level with 3 more shots, kept past the start offer; a restart has none.
     [Fact]
     public void PlayVideoGivesExtraShots()
     {
@@ -249,7 +249,7 @@ public class MapTests
         }
     }
 
-    // Job 6: map videos need an ad, pay once (gold with the pass) and go; gold needs 3 stars.
+    // Map videos need an ad, pay once (gold with the pass) and go; gold needs 3 stars.
     [Fact]
     public void MapVideosPayOnce()
     {
@@ -275,7 +275,7 @@ public class MapTests
         }
     }
 
-    // Job 7: lives for coins; for gold also the 24-hour pass, which its clock ends.
+    // Lives for coins; for gold also the 24-hour pass, which its clock ends.
     [Fact]
     public void LivesBuysAndDayPass()
     {
@@ -302,7 +302,7 @@ public class MapTests
         }
     }
 
-    // Job 7: store buttons show the stand-in prices; only a paid answer shows the confirmation.
+    // Store buttons show the stand-in prices; only a paid answer shows the confirmation.
     [Fact]
     public void StoreConfirmsOnlyPaidPurchases()
     {
@@ -325,7 +325,7 @@ public class MapTests
         }
     }
 
-    // Rule and job 7: each buy's exact price (ticket labels grow); short money opens a panel.
+    // Each buy's exact price (ticket labels grow); short money opens a panel.
     [Fact]
     public void ShopChargesExactPricesAndRefusesShortMoney()
     {

@@ -27,7 +27,7 @@ public class PanelsTests
         return log.ToString();
     }
 
-    // Job 11: settings toggles survive a restart, mute the music and sounds, precision shots go to the laser's target.
+    // Settings toggles survive a restart, mute the music and sounds, precision shots go to the laser's target.
     [Fact]
     public void SettingsSavedAndPrecisionAim()
     {
@@ -60,7 +60,7 @@ public class PanelsTests
         }
     }
 
-    // Job 12: the first level's control tip shows once ever; the stage-end story shows on the map once.
+    // The first level's control tip shows once ever; the stage-end story shows on the map once.
     [Fact]
     public void StoriesShowOnce()
     {
@@ -96,7 +96,7 @@ public class PanelsTests
         }
     }
 
-    // Job 13: the roulette hint (with a ticket) and the customize hint (leaving the wheel after a won item) show once.
+    // The roulette hint (with a ticket) and the customize hint (leaving the wheel after a won item) show once.
     [Fact]
     public void HintsShowOnce()
     {
@@ -130,7 +130,7 @@ public class PanelsTests
         }
     }
 
-    // Job 13: the rate prompt after Level4 (id 003) on, not before. (Shop panels opened on demand are
+    // The rate prompt after Level4 (id 003) on, not before. (Shop panels opened on demand are
     // checked with the map, shop and prize wheel tests.)
     [Fact]
     public void RatePromptFromLevel4On()
@@ -149,7 +149,7 @@ public class PanelsTests
         }
     }
 
-    // Job 14: TimeEvents hide the coins gain after 1 s and the message after 2 s, and show the pre-game video offer after 1 s.
+    // TimeEvents hide the coins gain after 1 s and the message after 2 s, and show the pre-game video offer after 1 s.
     [Fact]
     public void TimeEventsHideAndShow()
     {
