@@ -43,7 +43,7 @@ public class MapTests
         }
     }
 
-    // Rule: SerializationManager round trips each kind and reads no other type; defaults when nothing is saved.
+    // SerializationManager round trips each kind and reads no other type; defaults when nothing is saved.
     [Fact]
     public void SavedValuesRoundTripAndDefault()
     {
@@ -114,7 +114,7 @@ public class MapTests
         }
     }
 
-    // Rule: lives start at 10 and stay within 0..10.
+    // Lives start at 10 and stay within 0..10.
     [Fact]
     public void LivesStayWithinZeroToTen()
     {
